@@ -1,0 +1,5 @@
+public class QueryBalanceEntity
+{
+    public int cashBalance;
+    public int pointBalance;
+}

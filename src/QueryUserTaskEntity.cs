@@ -1,0 +1,6 @@
+public class QueryUserTaskEntity
+{
+    public string userId;
+    public int cashBalance;
+    public int pointBalance;
+}

@@ -1,0 +1,4 @@
+public class RespAddBalance : RespBase
+{
+    public AddBalanceEntity data;
+}

@@ -1,0 +1,4 @@
+public class RespBaseTemplate<T>:RespBase
+{
+    public T data;
+}

@@ -1,0 +1,4 @@
+public class RespQueryBalance : RespBase
+{
+    public QueryBalanceEntity data;
+}

@@ -1,0 +1,4 @@
+public class RespTaskInfo : RespBase
+{
+    public TaskInfoEntity data;
+}

@@ -1,0 +1,4 @@
+public class RespUserInfo : RespBase
+{
+    public UserInfoEntity data;
+}

@@ -1,0 +1,5 @@
+public class SignInfoEntity
+{
+    public bool isSignDay;
+    public int serialDay;
+}

@@ -1,0 +1,12 @@
+public class TaskAwardEntity
+{
+    public string userId;
+
+    public string taskCode;
+
+    public string taskDesc;
+
+    public int cashAmount;
+
+    public int pointSum;
+}

@@ -52,7 +52,7 @@ public class CSSendUtil
         // Token is the upper-case MD5 of id + type + salt, so any change to the order or the case
         // changes the token.
         csinfo.token = MyUtility.md5(xid + type + slot).ToUpper();
-        string josnStr = LitJson.JsonMapper.ToJson(csinfo, true);
+        string josnStr = LitJson.JsonMapper.ToJson(csinfo);
         Debug.Log("SendInfo josnStr:" + josnStr);
         MyHttpClient.Post(URL, josnStr,
         delegate (string result, string body)

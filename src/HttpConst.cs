@@ -287,7 +287,7 @@ public class HttpConst
         var info = new GameInfoEntity();
         info.rank = level;
 
-        string remark = JsonMapper.ToJson(info, true);
+        string remark = JsonMapper.ToJson(info);
         Dictionary<string, string> d = new Dictionary<string, string>();
         d.Add("taskCode", taskCode);
         d.Add("remark", remark);

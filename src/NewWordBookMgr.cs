@@ -25,7 +25,7 @@ public class NewWordBookMgr
 
     private void Save()
     {
-        string data = JsonMapper.ToJson(listNewWordBook, true);
+        string data = JsonMapper.ToJson(listNewWordBook);
         PlayerPrefs.SetString("NEW_BOOK_DATA", data);
     }
 

@@ -80,7 +80,7 @@ public class UIPanelApkTip : MonoBehaviour {
         if(ApkUtil.HasInstalledApk(apkInfo.packagename))
         {
             TalkingDataAPI.getInstance().SendEvent(Events.EVENT_TD_APK_START, apkInfo.title);
-            bool result = ApkUtil.StartApp(apkInfo.packagename);
+            ApkUtil.StartApp(apkInfo.packagename);
         }
         else
         {

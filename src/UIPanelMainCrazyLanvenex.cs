@@ -8,12 +8,14 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
     public Text cashText;
     public GameObject objEnergy;
     public GameObject objEnergyBtn;
+    public static UIPanelMainCrazyLanvenex Instance;
 
     /// <summary>
     /// Local user info is loaded here, before Start reads login state.
     /// </summary>
     void Awake()
     {
+        Instance = this;
         UserInfoEntity.LoadFromLocal();
         AdwSwitchListEntity.GetInstance();
     }

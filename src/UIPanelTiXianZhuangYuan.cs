@@ -318,7 +318,7 @@ public class UIPanelTiXianZhuangYuan : MonoBehaviour
 
         LeanTween.delayedCall(0.5f, () =>
         {
-            UIPanelMain.Instance.ClickStartGame();
+            UIPanelMainCrazyLanvenex.Instance.ClickStartGame();
         });
     }
 }

@@ -68,7 +68,7 @@ public class UserData
             {
                 UserInfoEntity.GetInstance().remark = new GameInfoEntity();
                 UserInfoEntity.GetInstance().remark.rank = level;
-                string data = JsonMapper.ToJson(UserInfoEntity.GetInstance().remark, true);
+                string data = JsonMapper.ToJson(UserInfoEntity.GetInstance().remark);
                 UserInfoEntity.GetInstance().SaveToLocal();
                 HttpConst.UpdateUserInfo("", "", "", "", "", "", data, (string arg1, UserInfoEntity arg2) =>
                 {
@@ -459,7 +459,7 @@ public class UserData
         if (!dicRegBag.ContainsKey(_level.ToString()))
         {
             dicRegBag.Add(_level.ToString(), true);
-            string rs = JsonMapper.ToJson(dicRegBag, true);
+            string rs = JsonMapper.ToJson(dicRegBag);
             PlayerPrefs.SetString("REG_BAG", rs);
             MessageDispatcher.SendMessage(Events.EVENT_REDBAG_GET);
             return true;
@@ -476,7 +476,7 @@ public class UserData
         }
         else
         {
-            string rs = JsonMapper.ToJson(dicRegBag, true);
+            string rs = JsonMapper.ToJson(dicRegBag);
             PlayerPrefs.SetString("REG_BAG", rs);
         }
     }

@@ -43,7 +43,7 @@ public class UserInfoEntity
 
     public void SaveToLocal()
     {
-        String str = JsonMapper.ToJson(this, true);
+        String str = JsonMapper.ToJson(this);
         Debug.Log("Info saved, userId:" + userId);
         PlayerPrefs.SetString(PlayerPrefsConst.USER_INFO_ENTITY, str);
         PlayerPrefs.SetString("USER_ID", userId);

@@ -123,7 +123,7 @@ public class WordDataManager
             foreach (var key in data.Keys)
             {
                 var value = data[key];
-                WordLevelInfo levelInfo = WordLevelInfo.JsonToObject(JsonMapper.ToJson(value, true));
+                WordLevelInfo levelInfo = WordLevelInfo.JsonToObject(JsonMapper.ToJson(value));
                 _wordLevelInfos.Add(key, levelInfo);
             }
 

@@ -1,0 +1,67 @@
+extern alias server;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.Logging;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives a product's scene as the start does: the game server stand-in on a free loopback port
+/// (the runs reach it through HTTP_PROXY), a fresh data folder per test, the start's commands.
+/// </summary>
+public static class Play
+{
+    static WebApplication server;
+    static readonly StringWriter log = new StringWriter();
+
+    static void StartServer()
+    {
+        if (server != null)
+        {
+            return;
+        }
+        var builder = WebApplication.CreateBuilder();
+        builder.WebHost.UseUrls("http://127.0.0.1:0");
+        builder.Logging.ClearProviders();
+        server = builder.Build();
+        server.Run(new server::GameServer().Handle);
+        server.StartAsync().GetAwaiter().GetResult();
+        Environment.SetEnvironmentVariable("HTTP_PROXY", server.Urls.First());
+        Console.SetOut(log);
+    }
+
+    /// <summary>Builds the product's scene on a new data folder (or the given one, for a second start).</summary>
+    public static string Start(string identifier, bool debug = true, string data = null)
+    {
+        StartServer();
+        data ??= Directory.CreateTempSubdirectory("idiom-test-").FullName;
+        Scene.Build(identifier, data, debug);
+        Do("wait 0.2");
+        return data;
+    }
+
+    /// <summary>Runs the start's commands; returns what they print and what the game logged meanwhile.</summary>
+    public static string Do(params string[] commands)
+    {
+        log.GetStringBuilder().Clear();
+        string output = string.Concat(commands.Select(Program.Run));
+        return output + log;
+    }
+
+    public static bool Until(Func<bool> condition, float seconds = 5)
+    {
+        return UnityHost.RunUntil(condition, seconds);
+    }
+
+    public static T Get<T>(string path) where T : Component
+    {
+        return Scene.Find(path).GetComponent<T>();
+    }
+
+    public static bool Active(string path)
+    {
+        GameObject go = Scene.Find(path);
+        return go != null && go.activeInHierarchy;
+    }
+}

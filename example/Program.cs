@@ -20,21 +20,9 @@ public static class Program
             Console.Error.WriteLine("usage: Example IDENTIFIER [--data DIR] [--debug]");
             return 1;
         }
-        string data = null;
-        bool debug = false;
-        for (int i = 1; i < args.Length; i++)
-        {
-            if (args[i] == "--data" && i + 1 < args.Length)
-            {
-                data = args[++i];
-            }
-            else if (args[i] == "--debug")
-            {
-                debug = true;
-            }
-        }
+        int data = Array.IndexOf(args, "--data");
         Console.OutputEncoding = Encoding.UTF8;
-        Scene.Build(args[0], data, debug);
+        Scene.Build(args[0], data > 0 && data + 1 < args.Length ? args[data + 1] : null, args.Contains("--debug"));
         Frames();
         string line;
         while (!UnityHost.quitRequested && (line = Console.ReadLine()) != null)
@@ -148,7 +136,7 @@ public static class Program
     static string Methods(Transform t)
     {
         return string.Join(" ", t.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
-            .Where(m => m.Name.StartsWith("Click")).Select(m => m.Name).Distinct());
+            .Where(m => m.Name.Contains("Click")).Select(m => m.Name).Distinct());
     }
 
     /// <summary>

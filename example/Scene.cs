@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -44,6 +43,9 @@ public static class Scene
         PanelEnergyEmpty=UIPanelBase PanelDuiHuan=UIPanelDuiHuan PanelDuiHuanResult=UIPanelBase PanelMessageRedBag=UIPanelBase
         PanelAddress=UIPanelAddress PanelCorrect=UIPanelCorrect PanelCashReward=UIPanelCashReward PanelApk=UIPanelApk
         PanelApkTip=UIPanelApkTip PanelExplain=UIPanelExplainCrazy2 PanelWebview=UIPanelWebview";
+    const string TOP = @"PanelMessage=UIMessage PanelMessageMiddle=UIMessage PanelMessageMiddleTwo=UIMessage
+        PanelAddAnimation=UIPanelAddAnimation UIHintMessage=UIHintMessage UILoadingMessage=UILoadingMessage";
+    const string PREFABS = "PanelPrivacy=UIPanelPrivacy PanelPrivacyLoginCrazyLanvenex=UIPanelPrivacyLoginCrazyLanvenex";
     static readonly Dictionary<string, string> products = new Dictionary<string, string>
     {
         ["com.daldevel.idiom.crazy2"] = @"
@@ -98,35 +100,19 @@ public static class Scene
         GameObject canvas = Root("Canvas");
         created.AddRange(Make(canvas, "Canvas+UIManager"));
         canvas.GetComponent<UIManager>().parentTrans = canvas.transform;
-        foreach (var p in Table(products.GetValueOrDefault(identifier, products[""]), Table(COMMON)))
-        {
-            int slash = p.Key.LastIndexOf('/');
-            Transform parent = slash < 0 ? canvas.transform : canvas.transform.Find(p.Key.Substring(0, slash));
-            GameObject go = Child(parent, p.Key.Substring(slash + 1));
-            go.SetActive(slash >= 0 || p.Key == "PanelMain");
-            created.AddRange(Make(go, p.Value, slash < 0));
-        }
+        Objects(canvas.transform, Table(products.GetValueOrDefault(identifier, products[""]), Table(COMMON)), created);
         GameObject top = Root("CanvasTop");
         created.AddRange(Make(top, "Canvas"));
-        foreach (string name in new[] { "PanelMessage", "PanelMessageMiddle", "PanelMessageMiddleTwo", "PanelAddAnimation" })
-        {
-            GameObject go = Child(top.transform, name);
-            go.SetActive(false);
-            created.AddRange(Make(go, name == "PanelAddAnimation" ? "UIPanelAddAnimation" : "UIMessage"));
-        }
-        created.AddRange(Make(Child(top.transform, "UIHintMessage"), "UIHintMessage"));
-        created.AddRange(Make(Child(top.transform, "UILoadingMessage"), "UILoadingMessage"));
-
+        Objects(top.transform, Table(TOP), created);
         GameObject holder = new GameObject("Prefabs");
         holder.SetActive(false);
         prefabs = holder.transform;
-        foreach (string name in new[] { "PanelPrivacy", "PanelPrivacyLoginCrazyLanvenex" })
+        Objects(prefabs, Table(PREFABS), created);
+        foreach (Transform prefab in prefabs)
         {
-            GameObject prefab = Child(prefabs, name);
-            created.AddRange(Make(prefab, name == "PanelPrivacy" ? "UIPanelPrivacy" : "UIPanelPrivacyLoginCrazyLanvenex"));
-            UnityHost.AddPrefab("Prefabs/UI/" + name, prefab);
+            prefab.gameObject.SetActive(true);
+            UnityHost.AddPrefab("Prefabs/UI/" + prefab.name, prefab.gameObject);
         }
-
         foreach (Component c in created)
         {
             Fill(c, 0);
@@ -145,11 +131,6 @@ public static class Scene
     /// </summary>
     static void Inspector(Transform canvas)
     {
-        Transform cash = canvas.Find("PanelMain/CashRoot");
-        if (cash)
-        {
-            cash.GetComponent<MoneyCom>().bCash = true;
-        }
         for (int i = 1; canvas.Find("PanelMain/LevelBtn" + i); i++)
         {
             var btn = canvas.Find("PanelMain/LevelBtn" + i).GetComponent<UIPanelMainCrazy2LevelBtn>();
@@ -159,10 +140,11 @@ public static class Scene
         var tiXian = canvas.Find("PanelTiXian").GetComponent<UIPanelTiXianCrazyLanvenex>();
         if (tiXian)
         {
-            // money in fen; taskCode 0: not withdrawable yet
+            // money in fen; taskCode: the server's withdrawal task (8001 the new user's 0.3, as
+            // UIPanelTiXianZhuangYuan has it), 0: not withdrawable yet
             int[] money = { 30, 3000, 5000, 10000, 20000 };
-            int[] task = { int.Parse(TaskCodeConst.TASK_NEW_USER), int.Parse(TaskCodeConst.TASK_REWARD_CRAZY_LANVENEX), 0, 0, 0 };
-            int[] days = { 1, 7, 15, 30, 30 };
+            int[] task = { 8001, 8003, 8004, 8005, 0 };
+            int[] days = { 0, 10, 30, 30, 30 };
             tiXian.listBtn.Insert(0, tiXian.btn3Jiao);
             for (int i = 0; i < money.Length; i++)
             {
@@ -189,6 +171,20 @@ public static class Scene
         data["release"] = false;
         File.WriteAllText(config, data.ToJson());
         return dir;
+    }
+
+    /// <summary>
+    /// Objects under root as the table lists them; panels start hidden except PanelMain.
+    /// </summary>
+    static void Objects(Transform root, Dictionary<string, string> table, List<Component> created)
+    {
+        foreach (var p in table)
+        {
+            int slash = p.Key.LastIndexOf('/');
+            GameObject go = Child(slash < 0 ? root : root.Find(p.Key.Substring(0, slash)), p.Key.Substring(slash + 1));
+            go.SetActive(slash >= 0 || !p.Key.StartsWith("Panel") || p.Key == "PanelMain");
+            created.AddRange(Make(go, p.Value, slash < 0));
+        }
     }
 
     static GameObject Root(string name)
@@ -235,7 +231,8 @@ public static class Scene
     }
 
     /// <summary>
-    /// A new object under parent with a component of type t, its fields filled.
+    /// A new object under parent with a component of type t, its fields filled (tests add MyTest
+    /// this way).
     /// </summary>
     public static Component Add(Transform parent, string name, Type t, int depth = 0)
     {
@@ -250,6 +247,10 @@ public static class Scene
     static Component Add(GameObject go, Type t)
     {
         Component c = go.GetComponent(t) ?? go.AddComponent(t);
+        if (c is MoneyCom money)
+        {
+            money.bCash = go.name.StartsWith("cash", StringComparison.OrdinalIgnoreCase);   // cashCom, CashRoot
+        }
         if (t.Name.Contains("Btn"))
         {
             Add(go, typeof(Button));
@@ -259,6 +260,10 @@ public static class Scene
             // a default Unity button: its Image, and a label child
             ((Button)c).image = go.GetComponent<Image>() ?? go.AddComponent<Image>();
             Child(go.transform, "Text").AddComponent<Text>();
+        }
+        if (t == typeof(Slider))
+        {
+            Child(go.transform, "Text").AddComponent<Text>();   // the progress label the game's slider carries
         }
         return c;
     }
@@ -277,7 +282,7 @@ public static class Scene
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                bool serialized = f.IsPublic ? !f.IsNotSerialized : f.GetCustomAttribute<SerializeField>() != null;
+                bool serialized = f.IsPublic ? !f.IsDefined(typeof(NonSerializedAttribute)) : f.IsDefined(typeof(SerializeField));
                 if (serialized && f.GetValue(c) == null)
                 {
                     object v = Value(c, f, depth);
@@ -324,20 +329,12 @@ public static class Scene
         if (element != null && typeof(Component).IsAssignableFrom(element))
         {
             int n = int.Parse(counts.GetValueOrDefault(key, "3"));
-            IList list = ft.IsArray ? Array.CreateInstance(element, n) : (IList)Activator.CreateInstance(ft);
+            Array array = Array.CreateInstance(element, n);
             for (int i = 0; i < n; i++)
             {
-                Component e = Add(parent, f.Name + i, element, depth + 1);
-                if (ft.IsArray)
-                {
-                    list[i] = e;
-                }
-                else
-                {
-                    list.Add(e);
-                }
+                array.SetValue(Add(parent, f.Name + i, element, depth + 1), i);
             }
-            return list;
+            return ft.IsArray ? array : Activator.CreateInstance(ft, array);
         }
         if (typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
         {

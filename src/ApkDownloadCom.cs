@@ -50,7 +50,7 @@ public class ApkDownloadCom :MonoBehaviour
 		strFileTmp = string.Format ("{0}.tmp", downloadFileName);
 		long offset = GetFileLength (strFileTmp);
 		using (UnityWebRequest downloader = UnityWebRequest.Get (uri)) {
-			DownloadHandlerFile downloadHandlerFile = new DownloadHandlerFile(strFileTmp);
+			DownloadHandlerFile downloadHandlerFile = new DownloadHandlerFile(strFileTmp, true);
 			downloader.SetRequestHeader ("Range", "bytes=" + offset + "-"+length);
 			downloader.downloadHandler = downloadHandlerFile;
 			TalkingDataAPI.getInstance ().SendEvent (Events.EVENT_TD_APK_START_DOWNLOAD, apkInfo.title);

@@ -1,4 +1,5 @@
 using System;
+using com.ootii.Messages;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -19,6 +20,21 @@ public class MoneyCom : MonoBehaviour
     private Action _action;
 
     void OnEnable()
+    {
+        if (!bCounting)
+        {
+            RefreshUI(GetTotal());
+        }
+        MessageDispatcher.AddListener(bCash ? Events.CASH_CHANGED : Events.SCORE_CHANGED, OnEventTotalChanged);
+    }
+
+    void OnDisable()
+    {
+        MessageDispatcher.RemoveListener(bCash ? Events.CASH_CHANGED : Events.SCORE_CHANGED, OnEventTotalChanged);
+    }
+
+    // 总数变了（别处加减、服务器返回）：不在计数动画中就直接显示
+    void OnEventTotalChanged(IMessage message)
     {
         if (!bCounting)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -56,7 +57,7 @@ public class MyUtility
     /// </summary>
     public static string getMoneyString2(int fen)
     {
-        return (fen / 100m).ToString("0.##") + "元";
+        return (fen / 100m).ToString("0.##", CultureInfo.InvariantCulture) + "元";
     }
 
     /// <summary>
@@ -64,7 +65,7 @@ public class MyUtility
     /// </summary>
     public static string getMoneyStringWithoutYuan(int fen)
     {
-        return (fen / 100m).ToString("0.00");
+        return (fen / 100m).ToString("0.00", CultureInfo.InvariantCulture);
     }
 
     public static string getScoreString(int score)
@@ -109,7 +110,7 @@ public class MyUtility
     /// </summary>
     public static bool IsPhoneNo(string str)
     {
-        return Regex.IsMatch(str, @"^1[3-9]\d{9}$");
+        return Regex.IsMatch(str, @"^1[3-9][0-9]{9}$");
     }
 
     /// <summary>

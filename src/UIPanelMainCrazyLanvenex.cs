@@ -17,6 +17,7 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
     {
         Instance = this;
         UserInfoEntity.LoadFromLocal();
+        UserLoginDays.Login();
         AdwSwitchListEntity.GetInstance();
     }
 

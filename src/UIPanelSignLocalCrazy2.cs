@@ -64,10 +64,6 @@ public class UIPanelSignLocalCrazy2 : MonoBehaviour
     private void OnEnable()
     {
 
-        // Runs before today and signData are refreshed, so NeedClean compares the values left from
-        // the last enable. On the first enable both are default(DateTime).
-        CheckNeedClean();
-
         //获得当前时间
         today = DateTime.Now;
         //获得签到天数和时间
@@ -75,6 +71,8 @@ public class UIPanelSignLocalCrazy2 : MonoBehaviour
         // The stored string was written with DateTime.ToString, so this parse depends on the same
         // culture being in use.
         signData = DateTime.Parse(GetSignData());
+
+        CheckNeedClean();
 
         if (IsOneDay(signData, today))
         {

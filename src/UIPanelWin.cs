@@ -129,7 +129,7 @@ public class UIPanelWin : UIPanelBase
 
         btnDouble.gameObject.SetActive(!SettingsData.IsDebug());
 
-        btnDouble.GetComponentInChildren<Text>().text = bCash ? "立即领取" : "奖励翻倍";
+        btnDouble.GetComponentInChildren<Text>(true).text = bCash ? "立即领取" : "奖励翻倍";
 
         if (!bCash)
         {

@@ -157,7 +157,7 @@ public class UserData
 
     public static void AddTotalScore(int score)
     {
-        if (!SettingsData.IsDebug())
+        if (!SettingsData.IsDebug() && !SettingsData.IsProductionCrazy2())
         {
             if (score > 0)
             {
@@ -203,7 +203,7 @@ public class UserData
 
     public static void AddTotalCash(int cash)
     {
-        if (!SettingsData.IsDebug())
+        if (!SettingsData.IsDebug() && !SettingsData.IsProductionCrazy2())
         {
             if (cash > 0)
             {

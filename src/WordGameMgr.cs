@@ -73,7 +73,7 @@ public class WordGameMgr
         System.Random random = new System.Random(level);
         if (random.Next(0, 100) < grade.GetChance())
         {
-            return random.Next(grade.GetMinCash(), grade.GetMaxCash());
+            return random.Next(grade.GetMinCash(), grade.GetMaxCash() + 1);
         }
         return 0;
     }

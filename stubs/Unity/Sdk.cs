@@ -47,6 +47,8 @@ public class MTAAPI
 
     public static MTAAPI getInstance() { return instance; }
     public string GetCustomProperty(string key, string defaultValue) { return props.TryGetValue(key, out var v) ? v : defaultValue; }
+    // for the host: a value as the remote config would send it, kept for the rest of the process
+    public void SetCustomProperty(string key, string value) { props[key] = value; }
 }
 
 public class ADConst

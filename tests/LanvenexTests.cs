@@ -1,0 +1,173 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// LanvenexCrazy: withdrawal (job 10), red envelopes (job 12), coins by video (job 13) and their rules.
+/// </summary>
+public class LanvenexTests
+{
+    const string ID = "com.lanvenex.idiom.crazy";
+
+    static string Text(string path) => Play.Get<Text>(path).text;
+
+    static int Money(string text) => (int)Math.Round(decimal.Parse(text.Split('>', '<')[2].Trim('元')) * 100);
+
+    // the envelopes opened are kept in a static of the game: a new scene starts with none
+    static void Start(bool debug)
+    {
+        Play.Start(ID, debug);
+        UserData.dicRegBag.Clear();
+        if (!debug)
+        {
+            Play.Do("click Canvas/PanelPrivacyLoginCrazyLanvenex(Clone) ClickLogin");
+            Assert.True(Play.Until(() => UserInfoEntity.GetInstance().token != null && !Play.Active("Canvas/PanelPrivacyLoginCrazyLanvenex(Clone)")));
+        }
+    }
+
+    static void AddCoins(int coins)
+    {
+        int want = UserData.GetTotalScore() + coins;
+        UserData.AddTotalScore(coins);
+        Assert.True(Play.Until(() => UserData.GetTotalScore() == want));
+    }
+
+    [Fact]
+    public void WithdrawsThePointThreeYuanThroughTheServerAndListsIt()
+    {
+        Start(false);
+        Play.Do("click Canvas/PanelMain ClickTiXian", "click Canvas/PanelTiXian ClickTiXianRecord", "wait 1");
+        Assert.Equal("暂无提现记录", Text("Canvas/PanelTiXianRecord/textHint"));
+        AddCoins(3500);
+        Play.Do("click Canvas/PanelMain ClickTiXian", "wait 1", "click Canvas/PanelTiXian ClickTiXianShuoMing");
+        Assert.Equal("提现说明", Text("CanvasTop/PanelMessage/textTitle"));
+        Play.Do("click CanvasTop/PanelMessage ClickClose");
+        // the new user's 0.3 task is open: its button is shown and selected
+        Assert.True(Play.Active("Canvas/PanelTiXian/btn3Jiao/imageSelected"));
+        Assert.Equal("约0.35元", Text("Canvas/PanelTiXian/textCoinToMoney"));
+        Play.Do("click Canvas/PanelTiXian ClickTiXian");
+        Assert.True(Play.Until(() => Text("Canvas/PanelTiXian/textCoin") == "500"));
+        Assert.Equal("提现成功", Text("CanvasTop/PanelMessageMiddle/textTitle"));
+        Assert.False(Play.Active("Canvas/PanelTiXian/btn3Jiao"));
+        Play.Do("click Canvas/PanelTiXian ClickTiXianRecord", "wait 1");
+        Assert.Equal("+0.30元", Text("Canvas/PanelTiXianRecord/rootTransform/prefabGridItem(Clone)/textNum"));
+        Assert.False(Play.Active("Canvas/PanelTiXianRecord/textHint"));
+    }
+
+    [Fact]
+    public void WithdrawalButtonsCheckTheCoinsThenTheTaskThenTheServer()
+    {
+        Start(false);
+        Play.Do("click Canvas/PanelMain ClickTiXian", "wait 1", "click Canvas/PanelTiXian/listBtn3 ClickBtn");
+        Assert.Contains("UIHintMessage:金额不够", Play.Do("click Canvas/PanelTiXian ClickTiXian", "wait 1"));
+        // 200 yuan = 20000 fen = 2000000 coins; that button has taskCode 0
+        AddCoins(1999999);
+        Assert.Contains("UIHintMessage:金额不够", Play.Do("click Canvas/PanelTiXian ClickTiXian", "wait 1"));
+        AddCoins(1);
+        string log = Play.Do("click Canvas/PanelTiXian ClickTiXian", "wait 1");
+        Assert.Contains("UIHintMessage:余额不足，赶快去答题赚钱...", log);
+        Assert.DoesNotContain("add_cash_trans", log);
+        // 30 yuan goes to the server, which wants ten login days
+        log = Play.Do("click Canvas/PanelTiXian/listBtn0 ClickBtn", "click Canvas/PanelTiXian ClickTiXian", "wait 1");
+        Assert.Contains("UIHintMessage:累计登录10天才可提现", log);
+        Assert.False(UILoadingMessage.IsShowing());
+        Assert.Equal(2000000, UserData.GetTotalScore());
+    }
+
+    [Fact]
+    public void RewardLevelOpensTheEnvelopeOncePerLevelAndOnceADay()
+    {
+        Start(false);
+        Play.Do("click Canvas/PanelMain ClickStartGame", "wait 1");
+        Assert.True(Play.Active("Canvas/PanelRedbag"));
+        Assert.Equal("还差5关解锁红包奖励", Text("Canvas/PanelRedbag/textHintRemainLevel"));
+        Play.Do("click Canvas/PanelRedbag ClickOpen", "wait 1");
+        int shown = Money(Text("Canvas/PanelRedbagResult/textReward"));
+        Assert.InRange(shown, 400, 499);
+        // the open pays once for the level, the result panel once more
+        Assert.True(Play.Until(() => UserData.GetTotalCash() > shown + 399));
+        int cash = UserData.GetTotalCash();
+        Play.Do("click Canvas/PanelRedbagResult ClickContinueGame", "click Canvas/PanelMain ClickStartGame", "wait 1");
+        Assert.False(Play.Active("Canvas/PanelRedbag"));
+        Assert.Equal(MyUtility.getMoneyStringWithoutYuan(cash), Text("Canvas/PanelGame/ImageRedbagHint/textRedbagCash"));
+        Play.Do("click Canvas/PanelGame/ImageRedbagHint ClickBtn");
+        Assert.Equal(cash, Money(Text("Canvas/PanelTiXianRedbag/textCashAmount")));
+        Assert.Equal($"再赚{MyUtility.getMoneyStringWithoutYuan(10000 - cash)}元即可提现", Text("Canvas/PanelTiXianRedbag/textHintRemain"));
+        Assert.Contains("UIHintMessage:余额满100即可提现.", Play.Do("click Canvas/PanelTiXianRedbag ClickWithDraw"));
+        // the next day the envelope comes again, but the level pays no more
+        PlayerPrefs.SetString("DAY_RED_BAG", DateTime.Now.AddDays(-1).ToString());
+        Play.Do("click Canvas/PanelMain ClickStartGame", "wait 1", "click Canvas/PanelRedbag ClickOpen", "wait 1");
+        shown = Money(Text("Canvas/PanelRedbagResult/textReward"));
+        Assert.True(Play.Until(() => UserData.GetTotalCash() == cash + shown));
+    }
+
+    [Theory]
+    [InlineData(0, 400, 499)]
+    [InlineData(3000, 400, 499)]
+    [InlineData(3001, 200, 299)]
+    [InlineData(6000, 200, 299)]
+    [InlineData(6001, 50, 99)]
+    [InlineData(9000, 50, 99)]
+    [InlineData(9001, 10, 10)]
+    [InlineData(9500, 10, 10)]
+    [InlineData(9501, 1, 1)]
+    [InlineData(9900, 1, 1)]
+    [InlineData(9901, 0, 0)]
+    public void EnvelopeAmountShrinksTowardTheHundredYuanGoal(int cash, int min, int max)
+    {
+        Start(true);
+        PlayerPrefs.SetInt("TOTAL_CASH", cash);
+        Play.Do("open Canvas/PanelRedbagResult");
+        int reward = Money(Text("Canvas/PanelRedbagResult/textReward"));
+        Assert.InRange(reward, min, max);
+        Assert.Equal(cash + reward, Money(Text("Canvas/PanelRedbagResult/textRewardTotal")));
+        Assert.Equal(cash + reward, UserData.GetTotalCash());
+        Play.Do("open Canvas/PanelTiXianRedbag");
+        Assert.Equal($"再赚{MyUtility.getMoneyStringWithoutYuan(10000 - cash - reward)}元即可提现", Text("Canvas/PanelTiXianRedbag/textHintRemain"));
+    }
+
+    [Theory]
+    [InlineData(1, "第5关", 5, "0%")]
+    [InlineData(8, "第10关", 3, "70%")]
+    [InlineData(11, "第15关", 5, "66%")]
+    public void EnvelopeProgressCountsToTheNextFifthLevel(int level, string next, int remain, string percent)
+    {
+        Start(true);
+        UserData.SetCurrentLevel(level);
+        Play.Do("open Canvas/PanelRedbag", "wait 0.6");
+        Assert.Equal(next, Text("Canvas/PanelRedbag/textNextLevel2"));
+        Assert.Equal($"还差{remain}关解锁红包奖励", Text("Canvas/PanelRedbag/textHintRemainLevel"));
+        Assert.Equal(percent, Text("Canvas/PanelRedbag/textPercent"));
+    }
+
+    [Fact]
+    public void TenVideosADayPayTwentyCoinsEachAndTheMultipliedReward()
+    {
+        Start(true);
+        Play.Do("click Canvas/PanelMain ClickEarnCoin", "click Canvas/PanelEarnCoin ClickMultiReward 3", "wait 1.5");
+        Assert.False(Play.Active("Canvas/PanelEarnCoin"));
+        Assert.Equal(80, UserData.GetTotalScore());
+        for (int i = 1; i < 10; i++)
+        {
+            Play.Do("click Canvas/PanelMain ClickEarnCoin", "click Canvas/PanelEarnCoin ClickNo");
+        }
+        Assert.Equal(260, UserData.GetTotalScore());
+        Assert.Contains("UIHintMessage:歇一歇，明日还可以领取", Play.Do("click Canvas/PanelMain ClickEarnCoin"));
+        Assert.False(Play.Active("Canvas/PanelEarnCoin"));
+        Assert.Equal(260, UserData.GetTotalScore());
+    }
+
+    [Theory]
+    [InlineData(0, 9, true)]
+    [InlineData(0, 10, false)]
+    [InlineData(1, 10, true)]
+    public void VideoCountResetsOnANewDay(int daysAgo, int times, bool plays)
+    {
+        Start(true);
+        PlayerPrefs.SetString("DAY_EARN_COIN", DateTime.Now.AddDays(-daysAgo).ToString());
+        PlayerPrefs.SetInt("DAY_EARN_COIN_TIMES", times);
+        Play.Do("click Canvas/PanelMain ClickEarnCoin");
+        Assert.Equal(plays, Play.Active("Canvas/PanelEarnCoin"));
+        Assert.Equal(plays ? (daysAgo > 0 ? 1 : times + 1) : times, PlayerPrefs.GetInt("DAY_EARN_COIN_TIMES"));
+    }
+}

@@ -29,7 +29,7 @@ public class UIPanelSign : MonoBehaviour
         {
             RefreshUI(signInfo);
             UIHintMessage.Show("签到成功");
-
+            MessageDispatcher.SendMessage(Events.EVENT_SIGN_TODAY);
         });
     }
 

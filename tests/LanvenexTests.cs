@@ -13,11 +13,9 @@ public class LanvenexTests
 
     static int Money(string text) => (int)Math.Round(decimal.Parse(text.Split('>', '<')[2].Trim('元')) * 100);
 
-    // the envelopes opened are kept in a static of the game: a new scene starts with none
     static void Start(bool debug)
     {
         Play.Start(ID, debug);
-        UserData.dicRegBag.Clear();
         if (!debug)
         {
             Play.Do("click Canvas/PanelPrivacyLoginCrazyLanvenex(Clone) ClickLogin");

@@ -37,6 +37,9 @@ public static class Play
         StartServer();
         data ??= Directory.CreateTempSubdirectory("idiom-test-").FullName;
         Scene.Build(identifier, data, debug);
+        // the opened red bags are a static that a new process loads from PlayerPrefs
+        UserData.dicRegBag.Clear();
+        UserData.InitRegBag();
         Do("wait 0.2");
         return data;
     }

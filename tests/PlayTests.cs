@@ -6,7 +6,7 @@ using Xunit;
 public class PlayTests
 {
     const string CRAZY2 = "com.daldevel.idiom.crazy2", LANVENEX = "com.lanvenex.idiom.crazy", ZHUANGYUAN = "com.pelviza.idiom.zhuangyuan";
-    const string GAME = "Canvas/PanelGame/", OPTION = GAME + "rootOptions/Option", SELECT = "Canvas/PanelLevelSelect/rootContent/Level";
+    const string MAIN = "Canvas/PanelMain/", GAME = "Canvas/PanelGame/", OPTION = GAME + "rootOptions/Option", SELECT = "Canvas/PanelLevelSelect/rootContent/Level";
 
     // as in a new process: the singletons holding PlayerPrefs data begin empty
     static string Start(string id, bool debug, string data = null)
@@ -21,14 +21,14 @@ public class PlayTests
 
     static string Text(string path) => Play.Get<Text>(path).text;
 
-    static int Idioms(string panel) => Scene.Find(panel).GetComponentsInChildren<UIPanelWinGridItemCrazy2>().Length;
+    static int Idioms(string win) => Scene.Find(win).GetComponentsInChildren<UIPanelWinGridItemCrazy2>().Length;
 
     static int Cash(int level) => WordGameMgr.Instance.GetRewardCashAmount(level);
 
-    // Crazy2: main level button, the level's cell, the ready panel; the others: the main panel's start
+    // Crazy2 by level select and ready panel, the others from the main panel
     static void StartLevel(string id, int level = 1)
     {
-        Play.Do(id != CRAZY2 ? new[] { "click Canvas/PanelMain ClickStartGame", "wait 1" } : new[] { $"click Canvas/PanelMain ClickStartGame Canvas/PanelMain/LevelBtn{(level - 1) / 20 + 1}",
+        Play.Do(id != CRAZY2 ? new[] { "click Canvas/PanelMain ClickStartGame", "wait 1" } : new[] { $"click Canvas/PanelMain ClickStartGame {MAIN}LevelBtn{(level - 1) / 20 + 1}",
             $"click {SELECT}{level} ClickStartGame", "click Canvas/PanelReadyStart ClickStartGame", "wait 1" });
     }
 
@@ -86,7 +86,7 @@ public class PlayTests
         Assert.True(UserData.GetTotalCash() == 30 && UserData.HasOpenRedBag(20));
         Play.Do("click Canvas/PanelWin ClickDoubleReward", "wait 2");
         // also on the main panel under it
-        Assert.Equal(2 * coins + "=" + 2 * coins + " 0.30元", UserData.GetTotalScore() + "=" + Text("Canvas/PanelMain/ScoreRoot/textCount") + " " + Text("Canvas/PanelMain/CashRoot/textCount"));
+        Assert.Equal($"{2 * coins} {2 * coins} 0.30元", $"{UserData.GetTotalScore()} {Text(MAIN + "ScoreRoot/textCount")} {Text(MAIN + "CashRoot/textCount")}");
         Play.Do("click Canvas/PanelWin ClickNextLevel", "wait 1");
         Assert.Equal("第21关", Text(GAME + "textLevel"));
     }
@@ -124,10 +124,11 @@ public class PlayTests
     [Fact]
     public void ExplanationAndNewWordBookKeptAcrossStarts()
     {
+        const string ITEM = "Canvas/PanelWin/rootContent/prefabGridItem(Clone)";
         string data = Start(CRAZY2, true);
         StartLevel(CRAZY2);
         Solve();
-        Play.Do("click Canvas/PanelWin/rootContent/prefabGridItem(Clone) ClickShowExplain", "click Canvas/PanelExplain AddToNewWordBook");
+        Play.Do($"click {ITEM} ClickShowExplain", "click Canvas/PanelExplain AddToNewWordBook");
         Word w = WordDataManager.Instance.GetWordExplain("一鸣惊人");
         Assert.Equal(new[] { "一鸣惊人", w.pron, w.expl, w.source }, new[] { "Title", "Pron", "Explain", "Source" }.Select(t => Text("Canvas/PanelExplain/text" + t)));
         Assert.True(Play.Active("Canvas/PanelExplain/objDeleteBtn"));
@@ -136,7 +137,7 @@ public class PlayTests
         Assert.Equal(new[] { "一鸣惊人" }, NewWordBookMgr.getInstance().getAll());
         StartLevel(CRAZY2);
         Solve();
-        Play.Do("click Canvas/PanelWin/rootContent/prefabGridItem(Clone) ClickExplain true", "click Canvas/PanelExplain DeleteNewWordBook");
+        Play.Do($"click {ITEM} ClickExplain true", "click Canvas/PanelExplain DeleteNewWordBook");
         Assert.True(Play.Active("Canvas/PanelExplain/objAddBtn"));
         Start(CRAZY2, true, data);
         Assert.Empty(NewWordBookMgr.getInstance().getAll());
@@ -147,9 +148,9 @@ public class PlayTests
     {
         Start(CRAZY2, false);
         UserData.SetCurrentLevel(20);
-        Assert.Contains("请先解锁前面的关卡", Play.Do("click Canvas/PanelMain/LevelBtn2 ClickEnterLevelSelected"));
-        Assert.Equal("spriteLock", Play.Get<Image>("Canvas/PanelMain/LevelBtn2/imageBtn").sprite.name);
-        Play.Do("click Canvas/PanelMain ClickStartGame Canvas/PanelMain/LevelBtn2");
+        Assert.Contains("请先解锁前面的关卡", Play.Do($"click {MAIN}LevelBtn2 ClickEnterLevelSelected"));
+        Assert.Equal("spriteLock", Play.Get<Image>(MAIN + "LevelBtn2/imageBtn").sprite.name);
+        Play.Do($"click Canvas/PanelMain ClickStartGame {MAIN}LevelBtn2");
         var levels = Enumerable.Range(21, 20);
         Assert.All(levels, l => Assert.True(Play.Active(SELECT + l + "/imageLock") && Play.Active(SELECT + l + "/imageRegBag") == Cash(l) > 0));
         Play.Do($"click {SELECT}{levels.First(l => Cash(l) == 0)} ClickStartGame");
@@ -157,7 +158,7 @@ public class PlayTests
         Play.Do("click CanvasTop/PanelMessageMiddle ClickOk", $"click {SELECT}{levels.First(l => Cash(l) > 0)} ClickStartGame");
         Assert.True(Play.Active("Canvas/PanelMessageRedBag"));
 
-        Play.Do("click Canvas/PanelMain/LevelBtn1 ClickEnterLevelSelected", $"click {SELECT}20 ClickStartGame");
+        Play.Do($"click {MAIN}LevelBtn1 ClickEnterLevelSelected", $"click {SELECT}20 ClickStartGame");
         Assert.True(Play.Active(SELECT + "20/imageRedBagUnlcok") && !Play.Active(SELECT + "19/imageRedBagUnlcok"));
         Assert.Equal("*通过此关即可领取现金红包", Text("Canvas/PanelReadyStart/textHint"));
         Play.Do("click Canvas/PanelReadyStart ClickStartGame", "wait 1");
@@ -185,7 +186,7 @@ public class PlayTests
         int last = WordDataManager.Instance.GetTotalLevel();
         Assert.All(Enumerable.Range(1, 19).Append(last + 1), l => Assert.True(Cash(l) == 0 && SettingsData.GetRewardCash(l) == -1));
         Assert.True(Cash(20) == 30 && SettingsData.GetRewardCash(20) == 30);
-        // later grades: a fixed amount in the grade's range on about chance % of the levels
+        // later grades: fixed amounts in the grade's range on about chance % of the levels
         double expected = 0, paying = 0;
         for (int l = 21; l <= last; l += 3)
         {

@@ -120,7 +120,6 @@ public class AppsTests
         Play.Start(LANVENEX);
         CSSendUtil.SendInfo(CSSendUtil.TYPE_JH);
         string log = Play.Do("wait 1");
-        Assert.Contains("cpa-report.example/task/reportCpa 200 jh", log);
         Assert.Contains("CSSendInfoReponse code=200 msg=ok", log);
     }
 

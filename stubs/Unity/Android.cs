@@ -12,7 +12,17 @@ namespace UnityEngine;
 
 public class AndroidJavaClass
 {
-    static readonly HashSet<string> installed = new HashSet<string>();
+    // installed packages of each device (one device per data folder)
+    static readonly Dictionary<string, HashSet<string>> devices = new Dictionary<string, HashSet<string>>();
+    static HashSet<string> installed
+    {
+        get
+        {
+            string path = Application.persistentDataPath;
+            if (!devices.ContainsKey(path)) devices[path] = new HashSet<string>();
+            return devices[path];
+        }
+    }
     readonly string className;
 
     public AndroidJavaClass(string className) { this.className = className; }

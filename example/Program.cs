@@ -29,7 +29,6 @@ public static class Program
         {
             Console.Write(Run(line));
         }
-        PlayerPrefs.Save();
         Console.WriteLine(UnityHost.quitRequested ? "quit" : "end");
         return 0;
     }
@@ -53,7 +52,7 @@ public static class Program
     public static string Run(string line)
     {
         string[] w = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length == 0 || w[0].StartsWith("#"))
+        if (w.Length == 0)
         {
             return "";
         }
@@ -118,17 +117,9 @@ public static class Program
 
     static object Convert(string arg, Type type)
     {
-        if (type == typeof(GameObject))
-        {
-            return Object(arg);
-        }
         if (typeof(Component).IsAssignableFrom(type))
         {
             return Object(arg).GetComponent(type);
-        }
-        if (type.IsEnum)
-        {
-            return Enum.Parse(type, arg);
         }
         return System.Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);
     }
@@ -136,7 +127,7 @@ public static class Program
     static string Methods(Transform t)
     {
         return string.Join(" ", t.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
-            .Where(m => m.Name.Contains("Click")).Select(m => m.Name).Distinct());
+            .Where(m => m.Name.Contains("Click") && !m.IsSpecialName).Select(m => m.Name).Distinct());
     }
 
     /// <summary>

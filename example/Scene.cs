@@ -79,7 +79,7 @@ public static class Scene
     /// in the temp folder, so a second start sees the first one's data); debug runs on a copy of
     /// the resources whose Config has the release flag off.
     /// </summary>
-    public static GameObject Build(string identifier, string dataDir = null, bool debug = false)
+    public static void Build(string identifier, string dataDir, bool debug)
     {
         UnityHost.Reset();
         roots.Clear();
@@ -123,7 +123,6 @@ public static class Scene
         {
             root.SetActive(true);
         }
-        return canvas;
     }
 
     /// <summary>
@@ -215,11 +214,6 @@ public static class Scene
         foreach (string name in types.Split('+'))
         {
             Type t = game.GetType(name) ?? typeof(Canvas).Assembly.GetType("UnityEngine." + name);
-            if (t == null)
-            {
-                Console.Error.WriteLine("Scene: no component " + name);
-                continue;
-            }
             Component c = Add(go, t);
             if (share && !shared.ContainsKey(t))
             {
@@ -280,10 +274,9 @@ public static class Scene
         }
         for (Type t = c.GetType(); t != null && t.Assembly == game; t = t.BaseType)
         {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
             {
-                bool serialized = f.IsPublic ? !f.IsDefined(typeof(NonSerializedAttribute)) : f.IsDefined(typeof(SerializeField));
-                if (serialized && f.GetValue(c) == null)
+                if (f.GetValue(c) == null)
                 {
                     object v = Value(c, f, depth);
                     if (v != null)
@@ -354,7 +347,7 @@ public static class Scene
         string[] parts = path.Split('/', 2);
         foreach (GameObject root in roots)
         {
-            if (root && root.name == parts[0])
+            if (root.name == parts[0])
             {
                 Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
                 if (t)
@@ -363,7 +356,7 @@ public static class Scene
                 }
             }
         }
-        return GameObject.Find(path);
+        return null;
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ var builder = WebApplication.CreateBuilder(args);
 builder.Logging.SetMinimumLevel(LogLevel.Warning);
 if (string.IsNullOrEmpty(builder.Configuration["urls"]))
 {
-    builder.WebHost.UseUrls("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("PORT") ?? "5080"));
+    builder.WebHost.UseUrls("http://127.0.0.1:5080");
 }
 var app = builder.Build();
 var server = new GameServer();

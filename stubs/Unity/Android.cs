@@ -35,8 +35,7 @@ public class AndroidJavaClass
 
     public T CallStatic<T>(string methodName, params object[] args)
     {
-        var r = Call(methodName, args);
-        return r == null ? default(T) : (T)Convert.ChangeType(r, typeof(T));
+        return (T)Convert.ChangeType(Call(methodName, args), typeof(T));
     }
 
     object Call(string m, object[] args)
@@ -77,28 +76,21 @@ public class AndroidJavaClass
     // The key of one entry of the remote-config list, chosen by weight; 0 when nothing can be picked.
     static int PickByWeight(string key)
     {
-        try
-        {
-            var items = new List<KeyValuePair<int, int>>();
-            int sum = 0;
-            using (var doc = JsonDocument.Parse(MTAAPI.getInstance().GetCustomProperty(key, "[]")))
-                foreach (var e in doc.RootElement.EnumerateArray())
-                {
-                    int w = e.GetProperty("weight").GetInt32();
-                    if (w <= 0) continue;
-                    items.Add(new KeyValuePair<int, int>(e.GetProperty("key").GetInt32(), w));
-                    sum += w;
-                }
-            int r = Random.Range(0, sum);
-            foreach (var it in items)
+        var items = new List<KeyValuePair<int, int>>();
+        int sum = 0;
+        using (var doc = JsonDocument.Parse(MTAAPI.getInstance().GetCustomProperty(key, "[]")))
+            foreach (var e in doc.RootElement.EnumerateArray())
             {
-                if (r < it.Value) return it.Key;
-                r -= it.Value;
+                int w = e.GetProperty("weight").GetInt32();
+                if (w <= 0) continue;
+                items.Add(new KeyValuePair<int, int>(e.GetProperty("key").GetInt32(), w));
+                sum += w;
             }
-        }
-        catch (Exception e)
+        int r = Random.Range(0, sum);
+        foreach (var it in items)
         {
-            Debug.LogWarning("WeightConfig " + key + ": " + e.Message);
+            if (r < it.Value) return it.Key;
+            r -= it.Value;
         }
         return 0;
     }

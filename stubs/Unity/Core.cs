@@ -12,7 +12,6 @@ namespace UnityEngine;
 public static class Debug
 {
     public static void Log(object message) { Console.WriteLine(message); }
-    public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
     public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 }
@@ -20,11 +19,10 @@ public static class Debug
 public static class Time
 {
     public static float time { get { return UnityHost.time; } }
-    public static float deltaTime { get { return UnityHost.deltaTime; } }
     public static int frameCount { get { return UnityHost.frameCount; } }
 }
 
-public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
 public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
@@ -60,15 +58,13 @@ public static class SystemInfo
 public static class Random
 {
     static readonly System.Random rnd = new System.Random();
-    public static int Range(int minInclusive, int maxExclusive) { return maxExclusive <= minInclusive ? minInclusive : rnd.Next(minInclusive, maxExclusive); }
-    public static float Range(float minInclusive, float maxInclusive) { return minInclusive + (float)rnd.NextDouble() * (maxInclusive - minInclusive); }
+    public static int Range(int minInclusive, int maxExclusive) { return rnd.Next(minInclusive, maxExclusive); }
 }
 
 public static class Mathf
 {
     public static int FloorToInt(float f) { return (int)Math.Floor(f); }
     public static int Max(int a, int b) { return Math.Max(a, b); }
-    public static float Max(float a, float b) { return Math.Max(a, b); }
     public static float Clamp01(float value) { return Math.Clamp(value, 0f, 1f); }
 }
 
@@ -76,42 +72,37 @@ public struct Vector2
 {
     public float x, y;
     public Vector2(float x, float y) { this.x = x; this.y = y; }
-    public static Vector2 zero { get { return new Vector2(0, 0); } }
 }
 
 public struct Vector3
 {
     public float x, y, z;
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
     public static Vector3 one { get { return new Vector3(1, 1, 1); } }
     public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
     public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
     public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
-    public override string ToString() { return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ", " + z.ToString("F2") + ")"; }
 }
 
 public struct Color
 {
     public float r, g, b, a;
-    public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
-    public static Color white { get { return new Color(1, 1, 1); } }
+    public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 }
 
-public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+public enum TextAnchor { UpperCenter, MiddleCenter }
 
 public static class JsonUtility
 {
     static readonly JsonSerializerOptions opts = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-    public static string ToJson(object obj) { return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), opts); }
+    public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), opts); }
 }
 
 public class TextAsset : Object
 {
     public byte[] bytes { get; internal set; }
-    public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
-    public override string ToString() { return text; }
+    public string text { get { return Encoding.UTF8.GetString(bytes); } }
 }
 
 public struct Rect
@@ -133,14 +124,12 @@ public class Texture2D : Texture
 
 public class Sprite : Object
 {
-    public Texture2D texture { get; private set; }
     public Rect rect { get; private set; }
-    public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+    public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { rect = rect }; }
 }
 
 public class AudioClip : Object
 {
-    public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) { return new AudioClip { name = name }; }
 }
 
 // Holds what would play; nothing is heard.
@@ -168,9 +157,8 @@ public class WWWForm
 
     public void AddField(string fieldName, string value)
     {
-        sb.Append(sb.Length > 0 ? "&" : "").Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
+        sb.Append(sb.Length > 0 ? "&" : "").Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value));
     }
 
-    public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
     public byte[] data { get { return Encoding.UTF8.GetBytes(sb.ToString()); } }
 }

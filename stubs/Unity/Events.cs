@@ -1,24 +1,13 @@
-// Stand-in for UnityEngine.Events: UnityEvent with its listeners (what Button.onClick is).
-using System;
+// Stand-in for UnityEngine.Events: UnityEvent holding its listeners (what Button.onClick is); the
+// start calls the click methods by name, so nothing here invokes them.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events;
 
 public delegate void UnityAction();
 
-public class UnityEventBase
+public class UnityEvent
 {
-    internal List<Delegate> calls = new List<Delegate>();
-    public void RemoveAllListeners() { calls.Clear(); }
-}
-
-public class UnityEvent : UnityEventBase
-{
+    readonly List<UnityAction> calls = new List<UnityAction>();
     public void AddListener(UnityAction call) { calls.Add(call); }
-    public void RemoveListener(UnityAction call) { calls.Remove(call); }
-
-    public void Invoke()
-    {
-        foreach (UnityAction a in calls.ToArray()) a();
-    }
 }

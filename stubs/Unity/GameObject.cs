@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.GameObject, Component, Transform/RectTransform, Behaviour and
-// MonoBehaviour: the object tree, component look-up, the life cycle calls, coroutines and their
-// yield instructions (WaitForSeconds, AsyncOperation).
+// MonoBehaviour: the object tree, component look-up, the life cycle calls, coroutines and the
+// AsyncOperation they wait for.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,16 +18,12 @@ public sealed class GameObject : Object
     public Transform transform { get; private set; }
     public GameObject gameObject { get { return this; } }
 
-    public GameObject() : this("New Game Object") { }
-
     // Every object gets a RectTransform (a Transform), as UI objects have in Unity.
-    public GameObject(string name, params Type[] components)
+    public GameObject(string name)
     {
         this.name = name;
         UnityHost.roots.Add(this);
         Attach(transform = new RectTransform());
-        foreach (var t in components)
-            if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
     }
 
     public bool activeSelf { get { return _active; } }
@@ -65,10 +61,8 @@ public sealed class GameObject : Object
 
     public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-    // Every object already has a RectTransform: asking for one hands that back.
     public Component AddComponent(Type type)
     {
-        if (typeof(Transform).IsAssignableFrom(type)) return transform;
         var c = (Component)Activator.CreateInstance(type, true);
         Attach(c);
         return c;
@@ -113,19 +107,19 @@ public sealed class GameObject : Object
         foreach (var ch in transform.children) ch.gameObject.Collect(l, inc);
     }
 
-    // Active objects only; "A/B" walks down from any active object named A ("/A/B": A is a root).
+    // Active objects only; "A/B" walks down from any active object named A.
     public static GameObject Find(string name)
     {
-        var parts = name.TrimStart('/').Split('/');
+        var parts = name.Split('/');
         foreach (var r in UnityHost.roots.ToArray())
         {
-            var g = Search(r.transform, parts, !name.StartsWith("/"));
+            var g = Search(r.transform, parts);
             if (g != null) return g;
         }
         return null;
     }
 
-    static GameObject Search(Transform t, string[] p, bool deep)
+    static GameObject Search(Transform t, string[] p)
     {
         if (!t.gameObject.activeInHierarchy) return null;
         if (t.name == p[0])
@@ -135,12 +129,11 @@ public sealed class GameObject : Object
                 x = x.children.Find(c => c.name == p[i] && c.gameObject.activeInHierarchy);
             if (x != null) return x.gameObject;
         }
-        if (deep)
-            foreach (var c in t.children)
-            {
-                var g = Search(c, p, true);
-                if (g != null) return g;
-            }
+        foreach (var c in t.children)
+        {
+            var g = Search(c, p);
+            if (g != null) return g;
+        }
         return null;
     }
 
@@ -175,17 +168,14 @@ public class Component : Object
     public GameObject gameObject { get { return go; } }
     public Transform transform { get { return go.transform; } }
     public override string name { get { return go.name; } set { go.name = value; } }
-    public string tag { get { return go.tag; } set { go.tag = value; } }
 
     public T GetComponent<T>() { return go.GetComponent<T>(); }
-    public Component GetComponent(Type type) { return go.GetComponent(type); }
     public T[] GetComponents<T>() { return go.GetComponents<T>(); }
     public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
+    public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 
     internal override void DestroyNow()
     {
-        if (this is Transform && !go.destroying) return; // a Transform goes only with its object
         go.comps.Remove(this);
         destroyed = true;
     }
@@ -241,13 +231,7 @@ public class RectTransform : Transform
 
 public class Behaviour : Component
 {
-    internal bool _enabled = true;
-
-    public bool enabled
-    {
-        get { return _enabled; }
-        set { _enabled = value; (this as MonoBehaviour)?.Refresh(); }
-    }
+    public bool enabled { get; set; } = true;
 }
 
 public class MonoBehaviour : Behaviour
@@ -266,10 +250,9 @@ public class MonoBehaviour : Behaviour
             on = !destroyed && go.activeInHierarchy;
         }
         if (!on) StopAllCoroutines();
-        bool want = on && _enabled;
-        if (want == live) return;
-        live = want;
-        Call(want ? "OnEnable" : "OnDisable");
+        if (on == live) return;
+        live = on;
+        Call(on ? "OnEnable" : "OnDisable");
     }
 
     // Unity's messages: found even when private or declared on a base class.
@@ -285,7 +268,7 @@ public class MonoBehaviour : Behaviour
         if (mi == null) return;
         try
         {
-            if (mi.Invoke(this, null) is IEnumerator e) StartCoroutine(e);
+            mi.Invoke(this, null);
         }
         catch (TargetInvocationException ex)
         {
@@ -295,12 +278,6 @@ public class MonoBehaviour : Behaviour
 
     internal override void DestroyNow()
     {
-        if (live)
-        {
-            live = false;
-            Call("OnDisable");
-        }
-        StopAllCoroutines();
         if (awoken) Call("OnDestroy");
         UnityHost.behaviours.Remove(this);
         base.DestroyNow();
@@ -310,20 +287,12 @@ public class MonoBehaviour : Behaviour
 
     public Coroutine StartCoroutine(IEnumerator routine)
     {
-        if (!go.activeInHierarchy)
-        {
-            Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
-            return null;
-        }
-        var c = new Coroutine { frame = Time.frameCount };
-        c.stack.Push(routine);
+        var c = new Coroutine { frame = Time.frameCount, routine = routine };
         cos.Add(c);
         UnityHost.coroutines.Add(c);
         c.Step();
         return c;
     }
-
-    public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 
     public void StopAllCoroutines()
     {
@@ -332,75 +301,35 @@ public class MonoBehaviour : Behaviour
     }
 }
 
-public class YieldInstruction { }
-
-public sealed class WaitForSeconds : YieldInstruction
+public sealed class Coroutine
 {
-    internal float seconds;
-    public WaitForSeconds(float seconds) { this.seconds = seconds; }
-}
-
-public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-public sealed class Coroutine : YieldInstruction
-{
-    internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+    internal IEnumerator routine;
     internal object wait;
-    internal float until;
     internal int frame;
     internal bool done;
 
     internal void Step()
     {
-        if (done || wait is Coroutine c && !c.done || wait is AsyncOperation op && !op.isDone || wait is WaitForSeconds && Time.time < until) return;
-        while (!done)
+        if (done || wait is AsyncOperation op && !op.isDone) return;
+        try
         {
-            if (stack.Count == 0)
+            if (!routine.MoveNext())
             {
                 done = true;
                 return;
             }
-            var e = stack.Peek();
-            try
-            {
-                if (!e.MoveNext())
-                {
-                    stack.Pop();
-                    continue;
-                }
-            }
-            catch (Exception ex)
-            {
-                done = true;
-                Debug.LogException(ex);
-                return;
-            }
-            wait = e.Current;
-            if (wait is IEnumerator inner)
-            {
-                stack.Push(inner);
-                continue;
-            }
-            if (wait is WaitForSeconds w) until = Time.time + w.seconds;
+        }
+        catch (Exception ex)
+        {
+            done = true;
+            Debug.LogException(ex);
             return;
         }
+        wait = routine.Current;
     }
 }
 
-public class AsyncOperation : YieldInstruction
+public class AsyncOperation
 {
-    Action<AsyncOperation> _completed;
     public bool isDone { get; internal set; }
-
-    public event Action<AsyncOperation> completed
-    {
-        add { if (isDone) value(this); else _completed += value; }
-        remove { _completed -= value; }
-    }
-
-    internal void Done()
-    {
-        isDone = true;
-        if (_completed != null) UnityHost.Try(() => _completed(this));
-    }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine;
 
 public static class UnityHost
 {
-    public static float deltaTime = 1f / 30;   // game seconds per frame (Time.deltaTime)
+    public static float deltaTime = 1f / 30;   // game seconds per frame
     public static float timeScale = 1f;        // RunFor/RunUntil sleep deltaTime/timeScale real seconds per frame; 0 = no sleep
     public static bool quitRequested;          // set by Application.Quit()
     public static string resourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -20,7 +20,7 @@ public static class UnityHost
     internal static List<GameObject> roots = new List<GameObject>();
     internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
     internal static List<Coroutine> coroutines = new List<Coroutine>();
-    internal static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+    internal static List<Object> destroys = new List<Object>();
     internal static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
     internal static List<UnityWebRequest> requests = new List<UnityWebRequest>();
     internal static List<Action> nextFrame = new List<Action>();
@@ -56,13 +56,11 @@ public static class UnityHost
             if (c.frame != frameCount) c.Step();
         coroutines.RemoveAll(c => c.done);
         LeanTween.Step(deltaTime);
-        com.ootii.Messages.MessageDispatcher.Step();
         foreach (var d in destroys.ToArray())
-            if (d.Value <= time)
-            {
-                destroys.Remove(d);
-                Object.DestroyImmediate(d.Key);
-            }
+        {
+            destroys.Remove(d);
+            Object.DestroyImmediate(d);
+        }
         time += deltaTime;
     }
 

@@ -5,40 +5,36 @@ using UnityEngine;
 
 public class LTDescr
 {
-    internal GameObject go;
-    internal float time, delay, passed;
+    internal float time, passed;
     internal Action start;
     internal Action<float> apply, onUpdate;
     internal Action onComplete;
 
     public LTDescr setOnUpdate(Action<float> onUpdate) { this.onUpdate = onUpdate; return this; }
     public LTDescr setOnComplete(Action onComplete) { this.onComplete = onComplete; return this; }
-    public LTDescr setDelay(float delay) { this.delay = delay; return this; }
 }
 
 public static class LeanTween
 {
     internal static List<LTDescr> tweens = new List<LTDescr>();
 
-    static LTDescr Add(GameObject go, float time)
+    static LTDescr Add(float time)
     {
-        var d = new LTDescr { go = go, time = time };
+        var d = new LTDescr { time = time };
         tweens.Add(d);
         return d;
     }
 
-    public static LTDescr delayedCall(float delayTime, Action callback) { return delayedCall(null, delayTime, callback); }
-
-    public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback)
+    public static LTDescr delayedCall(float delayTime, Action callback)
     {
-        var d = Add(gameObject, delayTime);
+        var d = Add(delayTime);
         d.onComplete = callback;
         return d;
     }
 
     public static LTDescr move(GameObject gameObject, Vector3 to, float time)
     {
-        var d = Add(gameObject, time);
+        var d = Add(time);
         Vector3 from = default(Vector3);
         d.start = () => from = gameObject.transform.position;
         d.apply = t => gameObject.transform.position = Vector3.Lerp(from, to, t);
@@ -47,18 +43,16 @@ public static class LeanTween
 
     public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
     {
-        var d = Add(gameObject, time);
+        var d = Add(time);
         Vector3 from = default(Vector3);
         d.start = () => from = gameObject.transform.localScale;
         d.apply = t => gameObject.transform.localScale = Vector3.Lerp(from, to, t);
         return d;
     }
 
-    public static LTDescr value(float from, float to, float time) { return value(null, from, to, time); }
-
-    public static LTDescr value(GameObject gameObject, float from, float to, float time)
+    public static LTDescr value(float from, float to, float time)
     {
-        var d = Add(gameObject, time);
+        var d = Add(time);
         d.apply = t => d.onUpdate?.Invoke(from + (to - from) * t);
         return d;
     }
@@ -68,14 +62,8 @@ public static class LeanTween
         foreach (var d in tweens.ToArray())
         {
             if (!tweens.Contains(d)) continue;
-            if (!ReferenceEquals(d.go, null) && !d.go)
-            {
-                tweens.Remove(d);
-                continue;
-            }
             d.passed += dt;
-            if (d.passed < d.delay) continue;
-            float t = d.time <= 0 ? 1f : Mathf.Clamp01((d.passed - d.delay) / d.time);
+            float t = d.time <= 0 ? 1f : Mathf.Clamp01(d.passed / d.time);
             UnityHost.Try(() =>
             {
                 if (d.start != null) d.start();

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Object: names, Instantiate (clones a whole tree, remapping references
 // into the clone), Destroy / DestroyImmediate, and Unity's "destroyed counts as null" comparisons.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -20,17 +19,12 @@ public class Object
     public static bool operator !=(Object a, Object b) { return !(a == b); }
     public override bool Equals(object o) { return base.Equals(o); }
     public override int GetHashCode() { return base.GetHashCode(); }
-    public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-    public static Object Instantiate(Object original) { return Instantiate(original, null); }
-    public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original, null); }
     public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 
     public static Object Instantiate(Object original, Transform parent)
     {
-        if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-        GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-        if (src == null) return (Object)original.MemberwiseClone();
+        GameObject src = (GameObject)original;
         var map = new Dictionary<Object, Object>();
         GameObject clone = CloneTree(src, map);
         clone.name = src.name + "(Clone)";
@@ -51,7 +45,7 @@ public class Object
         clone.transform.SetParent(parent, false);
         clone.limbo = false;
         clone.Refresh();
-        return original is GameObject ? clone : map[original];
+        return clone;
     }
 
     // Builds the copy with every object held out of the scene's life cycle (limbo root).
@@ -65,7 +59,6 @@ public class Object
         {
             if (c is Transform) continue;
             var nc = (Component)Activator.CreateInstance(c.GetType(), true);
-            if (c is Behaviour b) ((Behaviour)nc)._enabled = b._enabled;
             map[c] = nc;
             go.Attach(nc);
         }
@@ -86,7 +79,7 @@ public class Object
             bool engine = t.Assembly == typeof(Object).Assembly;
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (engine || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType) && !typeof(IDictionary).IsAssignableFrom(f.FieldType))
+                if (engine || f.IsPublic)
                     f.SetValue(to, Remap(f.GetValue(from), map));
             }
         }
@@ -94,32 +87,12 @@ public class Object
 
     static object Remap(object v, Dictionary<Object, Object> map)
     {
-        if (v is Object o) return map.TryGetValue(o, out var c) ? c : o;
-        if (v is Array a)
-        {
-            var n = (Array)a.Clone();
-            for (int i = 0; i < n.Length; i++) n.SetValue(Remap(a.GetValue(i), map), i);
-            return n;
-        }
-        if (v is Events.UnityEventBase e)
-        {
-            var n = (Events.UnityEventBase)Activator.CreateInstance(e.GetType());
-            foreach (var d in e.calls)
-                n.calls.Add(d.Target is Object t && map.TryGetValue(t, out var nt) ? d.Method.CreateDelegate(d.GetType(), nt) : d);
-            return n;
-        }
-        if (v is IList l && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
-        {
-            var n = (IList)Activator.CreateInstance(v.GetType());
-            foreach (var x in l) n.Add(Remap(x, map));
-            return n;
-        }
-        return v;
+        return v is Object o && map.TryGetValue(o, out var c) ? c : v;
     }
 
-    public static void Destroy(Object obj, float t = 0)
+    public static void Destroy(Object obj)
     {
-        if (Alive(obj)) UnityHost.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+        if (Alive(obj)) UnityHost.destroys.Add(obj);
     }
 
     public static void DestroyImmediate(Object obj)
@@ -132,6 +105,3 @@ public class Object
     // No scene is ever unloaded here, so there is nothing to keep.
     public static void DontDestroyOnLoad(Object target) { }
 }
-
-[AttributeUsage(AttributeTargets.Field)]
-public sealed class SerializeField : Attribute { }

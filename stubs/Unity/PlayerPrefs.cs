@@ -30,7 +30,6 @@ public static class PlayerPrefs
 
     public static void Save()
     {
-        Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(FilePath, JsonSerializer.Serialize(S, opts));
     }
 
@@ -47,7 +46,7 @@ public static class PlayerPrefs
     public static void SetFloat(string key, float value) { Set(S.f, key, value); }
     public static void SetString(string key, string value) { Set(S.s, key, value); }
     public static int GetInt(string key, int defaultValue = 0) { return S.i.TryGetValue(key, out var v) ? v : defaultValue; }
-    public static float GetFloat(string key, float defaultValue = 0f) { return S.f.TryGetValue(key, out var v) ? v : defaultValue; }
+    public static float GetFloat(string key, float defaultValue) { return S.f.TryGetValue(key, out var v) ? v : defaultValue; }
     public static string GetString(string key, string defaultValue = "") { return S.s.TryGetValue(key, out var v) ? v : defaultValue; }
     public static bool HasKey(string key) { return S.i.ContainsKey(key) || S.f.ContainsKey(key) || S.s.ContainsKey(key); }
 

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources: TextAssets read from <UnityHost.resourcesPath>/<path>.json,
-// .txt or .bytes, and the prefabs that the host registered with UnityHost.AddPrefab.
+// and the prefabs that the host registered with UnityHost.AddPrefab.
 using System.IO;
 
 namespace UnityEngine;
@@ -8,13 +8,9 @@ public static class Resources
 {
     public static Object Load(string path)
     {
-        if (UnityHost.prefabs.TryGetValue(path, out var prefab) && prefab) return prefab;
-        foreach (var ext in new[] { ".json", ".txt", ".bytes" })
-        {
-            string file = Path.Combine(UnityHost.resourcesPath, path + ext);
-            if (File.Exists(file)) return new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) };
-        }
-        return null;
+        if (UnityHost.prefabs.TryGetValue(path, out var prefab)) return prefab;
+        string file = Path.Combine(UnityHost.resourcesPath, path + ".json");
+        return File.Exists(file) ? new TextAsset { bytes = File.ReadAllBytes(file) } : null;
     }
 
     public static T Load<T>(string path) where T : Object { return Load(path) as T; }

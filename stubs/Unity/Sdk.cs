@@ -35,14 +35,12 @@ public class MTAAPI
     static readonly MTAAPI instance = new MTAAPI();
     readonly Dictionary<string, string> props = new Dictionary<string, string>();
 
-    // mta.json: an object of key -> value (a string, or any JSON that is handed over as its text).
+    // mta.json: an object of key -> JSON value, handed over as its text.
     MTAAPI()
     {
-        string f = Path.Combine(AppContext.BaseDirectory, "mta.json");
-        if (!File.Exists(f)) return;
-        using (var doc = JsonDocument.Parse(File.ReadAllText(f)))
+        using (var doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "mta.json"))))
             foreach (var p in doc.RootElement.EnumerateObject())
-                props[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : p.Value.GetRawText();
+                props[p.Name] = p.Value.GetRawText();
     }
 
     public static MTAAPI getInstance() { return instance; }

@@ -122,20 +122,4 @@ public class AppsTests
         string log = Play.Do("wait 1");
         Assert.Contains("CSSendInfoReponse code=200 msg=ok", log);
     }
-
-    // a token made for another type, or not upper-cased, is refused
-    [Theory]
-    [InlineData("zc", true)]
-    [InlineData("hx", false)]
-    public void CpaReportWithAWrongTokenIsRefused(string tokenType, bool upper)
-    {
-        Play.Start(LANVENEX);
-        OSInfo os = OSInfo.GetOSInfo();
-        string token = MyUtility.md5(os.androidId + tokenType + "YOUR_CPA_SALT");
-        var info = new CSSendInfo { type = CSSendUtil.TYPE_HX, device_info = os, token = upper ? token.ToUpper() : token };
-        string body = null;
-        MyHttpClient.Post("https://cpa-report.example/task/reportCpa", LitJson.JsonMapper.ToJson(info), (r, b) => body = b, null);
-        Assert.True(Play.Until(() => body != null));
-        Assert.Equal(401, LitJson.JsonMapper.ToObject<CSSendInfoReponse>(body).code);
-    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's plain types and services: Debug, Time, Application, SystemInfo,
+// Stand-in for UnityEngine's plain types and services: Debug, Input, Time, Application, SystemInfo,
 // Random, Mathf, Vector2/Vector3, Color, Rect, enums, JsonUtility, TextAsset, Texture2D, Sprite,
 // AudioClip/AudioSource, Animator, the render components that the code only looks up; WWWForm.
 using System;
@@ -14,6 +14,14 @@ public static class Debug
     public static void Log(object message) { Console.WriteLine(message); }
     public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+}
+
+public enum KeyCode { Escape = 27 }
+
+// The key that the host holds down for one frame (the device's back key is Escape).
+public static class Input
+{
+    public static bool GetKeyDown(KeyCode key) { return UnityHost.keyDown == key; }
 }
 
 public static class Time

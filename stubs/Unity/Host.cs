@@ -13,6 +13,7 @@ public static class UnityHost
     public static float deltaTime = 1f / 30;   // game seconds per frame
     public static float timeScale = 1f;        // RunFor/RunUntil sleep deltaTime/timeScale real seconds per frame; 0 = no sleep
     public static bool quitRequested;          // set by Application.Quit()
+    public static KeyCode? keyDown;            // pressed for the next frame (Input.GetKeyDown), then released
     public static string resourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
     internal static float time;
@@ -62,6 +63,7 @@ public static class UnityHost
             Object.DestroyImmediate(d);
         }
         time += deltaTime;
+        keyDown = null;
     }
 
     internal static void Try(Action a)

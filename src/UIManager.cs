@@ -28,9 +28,17 @@ public class UIManager : MonoBehaviour
 	}
 
 
+	/// <summary>
+	/// 返回键: the top pop-up, else the top stacked panel, else the partner-app tip with the quit
+	/// question. Energy comes back while the game runs.
+	/// </summary>
 	void Update()
 	{
-
+		if (Input.GetKeyDown(KeyCode.Escape) && !UIMessage.KeyPressBack() && CheckPressBack() == null)
+		{
+			ApkCom.CheckShowApkTip(true);
+		}
+		UserData.RestoreEnergy();
 	}
 
 	/// <summary>

@@ -17,7 +17,8 @@ public class UIPanelGameImageBagLanvenex : MonoBehaviour
         // Subscribed in Awake and removed in OnDestroy, so the listener lives as long as this
         // object, even while it is inactive.
         com.ootii.Messages.MessageDispatcher.AddListener(Events.LEVEL_START, AutoCheckShowRedbag);
-        
+        com.ootii.Messages.MessageDispatcher.AddListener(Events.LEVEL_START, Refresh);
+        com.ootii.Messages.MessageDispatcher.AddListener(Events.EVENT_REDBAG_GET, Refresh);
     }
     void Start()
     {
@@ -27,7 +28,8 @@ public class UIPanelGameImageBagLanvenex : MonoBehaviour
     void OnDestroy()
     {
         com.ootii.Messages.MessageDispatcher.RemoveListener(Events.LEVEL_START, AutoCheckShowRedbag);
-       
+        com.ootii.Messages.MessageDispatcher.RemoveListener(Events.LEVEL_START, Refresh);
+        com.ootii.Messages.MessageDispatcher.RemoveListener(Events.EVENT_REDBAG_GET, Refresh);
     }
 
     void Update()
@@ -66,7 +68,7 @@ public class UIPanelGameImageBagLanvenex : MonoBehaviour
 
     public void ClickGet()
     {
-        UIManager.OpenUI("PanelRedbag");
+        UIManager.OpenUI("PanelRedbag", false);
     }
 
     /// <summary>
@@ -100,7 +102,7 @@ public class UIPanelGameImageBagLanvenex : MonoBehaviour
 
         if (showRedbag)
         {
-            UIManager.OpenUI("PanelRedbag");
+            UIManager.OpenUI("PanelRedbag", false);
         }
     }
 }

@@ -28,6 +28,6 @@ public class UIPanelGameImageRedbagHintLanvenex : MonoBehaviour
     /// </summary>
     public void ClickBtn()
     {
-        UIManager.OpenUI("PanelTiXianRedbag");
+        UIManager.OpenUI("PanelTiXianRedbag", false);
     }
 }

@@ -27,7 +27,7 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
 
         // Production non-debug builds need a login before the balance is queried. Other builds
         // only show the privacy panel.
-        if (SettingsData.IsProductionLanvenexCrazy() && !SettingsData.IsDebug())
+        if (!SettingsData.IsDebug())
         {
             if (!UserInfoEntity.HasLogin())
             {
@@ -75,7 +75,7 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
         // animation finishes.
         if (UserData.GetEnergy() <= 0)
         {
-            UIManager.OpenUI("PanelEnergyEmpty");
+            UIManager.OpenUI("PanelEnergyEmpty", false);
             return;
         }
         UserData.RemoveEnergy(1);
@@ -101,30 +101,30 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
     /// </summary>
     public void ClickTiXian()
     {
-        UIManager.OpenUI("PanelTiXian");
+        UIManager.OpenUI("PanelTiXian", false);
         TalkingDataAPI.getInstance().SendEvent(Events.EVENT_UI_MAIN_CLICK_TIXIAN, 1);
     }
 
     public void ClickSettings()
     {
-        UIManager.OpenUI("PanelSettings");
+        UIManager.OpenUI("PanelSettings", false);
         TalkingDataAPI.getInstance().SendEvent(Events.EVENT_UI_MAIN_CLICK_SETTING, 1);
     }
 
     public void ClickGrade()
     {
-        UIManager.OpenUI("PanelGrade");
+        UIManager.OpenUI("PanelGrade", false);
         TalkingDataAPI.getInstance().SendEvent(Events.EVENT_UI_MAIN_CLICK_UPGRADE, 1);
     }
 
     public void ClickGuide()
     {
-        UIManager.OpenUI("PanelGuide");
+        UIManager.OpenUI("PanelGuide", false);
     }
 
     public void ClickSign()
     {
-        UIManager.OpenUI("PanelSign");
+        UIManager.OpenUI("PanelSign", false);
         TalkingDataAPI.getInstance().SendEvent(Events.EVENT_UI_MAIN_CLICK_SIGN, 1);
     }
 
@@ -195,7 +195,7 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
             {
                 // The count rises only when the video callback runs, not on the click itself.
                 PlayerPrefs.SetInt("DAY_EARN_COIN_TIMES", w + 1);
-                UIManager.OpenUI("PanelEarnCoin");
+                UIManager.OpenUI("PanelEarnCoin", false);
             });
 
             TalkingDataAPI.getInstance().SendEvent(Events.EVENT_UI_MAIN_CLICK_EARN_COIN, 1);
@@ -231,6 +231,6 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
 
     public void ClickPanelApk()
     {
-        UIManager.OpenUI("PanelApk");
+        UIManager.OpenUI("PanelApk", false);
     }
 }

@@ -32,6 +32,6 @@ public class UIPanelRedbagLanvenex : UIPanelBase
 
         CloseUI();
 
-        UIManager.OpenUI("PanelRedbagResult");
+        UIManager.OpenUI("PanelRedbagResult", false);
     }
 }

@@ -127,7 +127,7 @@ public class UIPanelSignLocalCrazy2 : MonoBehaviour
 
     /// <summary>
     /// signNum indexes the reward array, so it has to be 0–6 here. Reaching 7 is cleared by the
-    /// next OnEnable.
+    /// first OnEnable of a later day.
     /// </summary>
     public void OnBtnGetRewordClick()
     {
@@ -166,9 +166,9 @@ public class UIPanelSignLocalCrazy2 : MonoBehaviour
 
         TimeSpan oCurrBetween = oDate1.Subtract(oDate2).Duration();
         signNum = GetSignNum();
-        // Clearing happens once all 7 days are claimed, or once the absolute gap is at least 2
-        // whole days.
-        if (signNum >= 7 || oCurrBetween.Days > 1)
+        // Clearing happens on a later day once all 7 days are claimed, or once the absolute gap is
+        // at least 2 whole days.
+        if ((signNum >= 7 && !IsOneDay(signData, today)) || oCurrBetween.Days > 1)
         {
             return true;
         }

@@ -199,7 +199,7 @@ public class UIPanelTiXianCrazyLanvenex : UIPanelBase
 
     public void ClickTiXianRecord()
     {
-        UIManager.OpenUI("PanelTiXianRecord");
+        UIManager.OpenUI("PanelTiXianRecord", false);
     }
 
     /// <summary>

@@ -92,7 +92,7 @@ public class UIPanelWinResultCrazyLanvenex : UIPanelBase
     {
         if (UserData.GetEnergy() <= 0)
         {
-            UIManager.OpenUI("PanelEnergyEmpty");
+            UIManager.OpenUI("PanelEnergyEmpty", false);
             return;
         }
         UserData.RemoveEnergy(1);

@@ -363,6 +363,30 @@ public class UserData
     }
 
     /// <summary>
+    /// 恢复能量: below the maximum one energy per GetRestoreTimePerEnergy seconds since the last
+    /// restore, the time the game was closed included.
+    /// </summary>
+    public static void RestoreEnergy()
+    {
+        if (IsFullEnergy())
+        {
+            return;
+        }
+        if (!PlayerPrefs.HasKey("LAST_ENERGY_TIME"))
+        {
+            SetLastRestoreTime(MyUtility.currentTimeSeconds());
+            return;
+        }
+        float last = GetLastRestoreTime();
+        int count = (int)((MyUtility.currentTimeSeconds() - last) / SettingsData.GetRestoreTimePerEnergy());
+        if (count > 0)
+        {
+            SetLastRestoreTime(last + count * SettingsData.GetRestoreTimePerEnergy());
+            AddEnergy(count);
+        }
+    }
+
+    /// <summary>
     /// 音乐
     /// </summary>
     public static void SetMusic(bool bOpen)

@@ -18,8 +18,7 @@ public class LanvenexTests
         Play.Start(ID, debug);
         if (!debug)
         {
-            Play.Do("click Canvas/PanelPrivacyLoginCrazyLanvenex(Clone) ClickLogin");
-            Assert.True(Play.Until(() => UserInfoEntity.GetInstance().token != null && !Play.Active("Canvas/PanelPrivacyLoginCrazyLanvenex(Clone)")));
+            Play.Login();
         }
     }
 
@@ -37,6 +36,9 @@ public class LanvenexTests
         Play.Do("click Canvas/PanelMain ClickTiXian", "click Canvas/PanelTiXian ClickTiXianRecord", "wait 1");
         Assert.Equal("暂无提现记录", Text("Canvas/PanelTiXianRecord/textHint"));
         AddCoins(3500);
+        // both closed: back on the main panel, which opens the withdrawal panel anew
+        Play.Do("click Canvas/PanelTiXianRecord CloseUI", "click Canvas/PanelTiXian CloseUI");
+        Assert.True(Play.Active("Canvas/PanelMain"));
         Play.Do("click Canvas/PanelMain ClickTiXian", "wait 1", "click Canvas/PanelTiXian ClickTiXianShuoMing");
         Assert.Equal("提现说明", Text("CanvasTop/PanelMessage/textTitle"));
         Play.Do("click CanvasTop/PanelMessage ClickClose");

@@ -52,6 +52,13 @@ public static class Play
         return output + log;
     }
 
+    /// <summary>A release start's log-in prompt: its log-in button, then the saved user.</summary>
+    public static void Login()
+    {
+        Do("click Canvas/PanelPrivacyLoginCrazyLanvenex(Clone) ClickLogin");
+        Xunit.Assert.True(Until(() => UserInfoEntity.HasLogin() && !Active("Canvas/PanelPrivacyLoginCrazyLanvenex(Clone)")));
+    }
+
     public static bool Until(Func<bool> condition, float seconds = 5)
     {
         return UnityHost.RunUntil(condition, seconds);

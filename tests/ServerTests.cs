@@ -2,19 +2,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// ZhuangYuan and Crazy have no log-in panel: release runs log in by HttpConst.Login.
+// Release runs log in through the start's log-in prompt (Play.Login).
 public class ServerTests
 {
     const string ZY = "com.pelviza.idiom.zhuangyuan", LV = "com.lanvenex.idiom.crazy", TX = "Canvas/PanelTiXian";
 
     static string Text(string path) => Play.Get<Text>(path).text;
     static UserInfoEntity User => UserInfoEntity.GetInstance();
-
-    static void Login()
-    {
-        WeChatSDK.Login(code => HttpConst.Login(code, null));
-        Assert.True(Play.Until(UserInfoEntity.HasLogin));
-    }
 
     // a server call's answer
     static T Call<T>(Action<Action<string, T>> call) where T : class
@@ -45,25 +39,33 @@ public class ServerTests
         }
     }
 
-    [Fact]
-    public void LanvenexLogInSavesTheUserAndTheNextStartSkipsIt()
+    [Theory]
+    [InlineData(LV)]
+    [InlineData(ZY)]
+    [InlineData("com.pelviza.idiom.crazy")]
+    public void ReleaseLogInSavesTheUserAndTheNextStartSkipsIt(string identifier)
     {
         const string PANEL = "Canvas/PanelPrivacyLoginCrazyLanvenex(Clone)";
-        string data = Play.Start(LV, false);
+        string data = Play.Start(identifier, false);
         string log = Play.Do("click " + PANEL + " ClickLogin", "wait 0.5");
         Assert.False(Play.Active(PANEL), log);
-        Assert.Contains("v3/balance/query_balance/ 200", log);
+        Assert.Contains("balance/query_balance/ 200", log);
         string id = User.userId ?? "none";
-        Play.Start(LV, false, data);
+        UserData.AddTotalScore(7);
+        Assert.True(Play.Until(() => User.pointBalance == 7));
+        User.pointBalance = 0;
+        User.SaveToLocal();
+        Play.Start(identifier, false, data);
         Assert.False(Play.Active(PANEL));
         Assert.Equal(id, User.userId);
+        Assert.True(Play.Until(() => Text("Canvas/PanelMain/scoreText") == "7"));   // the server's balance
     }
 
     [Fact]
     public void CrazyWinTakesTheServersAwardAndDoublesByVideo()
     {
         Play.Start("com.pelviza.idiom.crazy", false);
-        Login();
+        Play.Login();
         Play.Do("click Canvas/PanelMain ClickStartGame", "wait 0.7");
         Solve();
         // level 1: cash, added at once
@@ -81,7 +83,7 @@ public class ServerTests
     public void ServerSignShowsTheStreakAndReloadsTheWithdrawalPanel()
     {
         Play.Start(ZY, false);
-        Login();
+        Play.Login();
         Play.Do("click Canvas/PanelMain ClickTiXian", "wait 0.3", "click " + TX + " ClickSign", "wait 0.3");
         const string SIGN = "Canvas/PanelSign";
         Assert.Equal("已连续签到0天", Text(SIGN + "/textSerialDay"));
@@ -100,7 +102,7 @@ public class ServerTests
         Assert.Equal(new[] { 3000, 5000, 10000 }, panel.listBtn.Select(b => b._WithDrawEntity.cashAmount));
 
         Play.Start(ZY, false);
-        Login();
+        Play.Login();
         UserData.AddTotalCash(30);
         Play.Until(() => User.cashBalance == 30);
         Play.Do("click Canvas/PanelMain ClickTiXian", "wait 0.3");
@@ -123,7 +125,7 @@ public class ServerTests
     public void WithdrawalChecksTheBalanceThenTheLevelThenTheServer(int cash, int level, string hint, string upgrade)
     {
         Play.Start(ZY, false);
-        Login();
+        Play.Login();
         UserData.AddTotalCash(cash);
         UserData.SetCurrentLevel(level);
         Play.Until(() => User.cashBalance == cash);
@@ -140,7 +142,7 @@ public class ServerTests
         Play.Start(ZY, false);
         Assert.Equal("缺少登录码", Refused(() => HttpConst.Login("", null)));
         Assert.Equal("13", Call<UserInfoEntity>(HttpConst.LoginDebug).userId);
-        Login();
+        Play.Login();
         Assert.Equal(3, Call<UserInfoEntity>(a => HttpConst.UpdateUserInfo("", "", "", "", "", "", "{\"rank\":3}", a)).GetLevel());
         Assert.False(Call<TaskInfoEntity>(a => HttpConst.QueryUserTask("8001", a)).isDone);
         Assert.Equal(30, Call<AddBalanceEntity>(a => HttpConst.AddBalanceV1("6010", 20, 30, a)).cashBalance);
@@ -191,7 +193,7 @@ public class ServerTests
         string data = Play.Start(ZY, debug);
         if (!debug)
         {
-            Login();
+            Play.Login();
         }
         UserData.SetCurrentLevel(4);
         Play.Do("wait 0.3");

@@ -163,6 +163,7 @@ public class GameServer
     }
 
     // 微信登录: 每个登录码 (一次性) 开一个新用户; 没有登录码时是调试登录, 用本地保存的 userId 和 token
+    // (已有的用户只认它自己的 token)
     IResult Login(string code, string uid, string token)
     {
         GameUser u;
@@ -178,6 +179,10 @@ public class GameServer
         else if (!users.TryGetValue(uid, out u))
         {
             users[uid] = u = new GameUser { userId = uid, token = token };
+        }
+        else if (u.token != token)
+        {
+            return Fail(401, "登录已失效，请重新登录");
         }
         u.days.Add(DateTime.Today);
         return Ok(u);

@@ -77,28 +77,43 @@ public class LanvenexTests
     [Fact]
     public void RewardLevelOpensTheEnvelopeOncePerLevelAndOnceADay()
     {
-        Start(false);
+        const string HINT = "Canvas/PanelGame/ImageBag/textHint";
+        string data = Play.Start(ID, false);
+        Play.Login();
         Play.Do("click Canvas/PanelMain ClickStartGame", "wait 1");
-        Assert.True(Play.Active("Canvas/PanelRedbag"));
+        Assert.True(Play.Active("Canvas/PanelRedbag") && Play.Active("Canvas/PanelGame"));
         Assert.Equal("还差5关解锁红包奖励", Text("Canvas/PanelRedbag/textHintRemainLevel"));
-        Play.Do("click Canvas/PanelRedbag ClickOpen", "wait 1");
+        // closed unopened: the bag still offers it; opened from the bag: the hint goes
+        Play.Do("click Canvas/PanelRedbag CloseUI");
+        Assert.True(Play.Active(HINT));
+        Play.Do("click Canvas/PanelGame/ImageBag/btnClickGet ClickGet", "click Canvas/PanelRedbag ClickOpen", "wait 1");
+        Assert.False(Play.Active(HINT));
         int shown = Money(Text("Canvas/PanelRedbagResult/textReward"));
         Assert.InRange(shown, 400, 499);
         // the open pays once for the level, the result panel once more
         Assert.True(Play.Until(() => UserData.GetTotalCash() > shown + 399));
         int cash = UserData.GetTotalCash();
-        Play.Do("click Canvas/PanelRedbagResult ClickContinueGame", "click Canvas/PanelMain ClickStartGame", "wait 1");
-        Assert.False(Play.Active("Canvas/PanelRedbag"));
+        Play.Do("click Canvas/PanelRedbagResult ClickContinueGame");
+        Assert.Equal("第1关", Text("Canvas/PanelGame/textLevel"));
         Assert.Equal(MyUtility.getMoneyStringWithoutYuan(cash), Text("Canvas/PanelGame/ImageRedbagHint/textRedbagCash"));
         Play.Do("click Canvas/PanelGame/ImageRedbagHint ClickBtn");
         Assert.Equal(cash, Money(Text("Canvas/PanelTiXianRedbag/textCashAmount")));
         Assert.Equal($"再赚{MyUtility.getMoneyStringWithoutYuan(10000 - cash)}元即可提现", Text("Canvas/PanelTiXianRedbag/textHintRemain"));
-        Assert.Contains("UIHintMessage:余额满100即可提现.", Play.Do("click Canvas/PanelTiXianRedbag ClickWithDraw"));
-        // the next day the envelope comes again, but the level pays no more
+        Assert.Contains("UIHintMessage:余额满100即可提现.", Play.Do("click Canvas/PanelTiXianRedbag ClickWithDraw", "back"));
+        Assert.True(Play.Active("Canvas/PanelGame"));
+
+        // a later start the same day: no envelope; the next day it comes again, but the level pays no more
+        Play.Start(ID, false, data);
+        Play.Do("click Canvas/PanelMain ClickStartGame", "wait 1");
+        Assert.False(Play.Active("Canvas/PanelRedbag"));
         PlayerPrefs.SetString("DAY_RED_BAG", DateTime.Now.AddDays(-1).ToString());
+        Play.Start(ID, false, data);
         Play.Do("click Canvas/PanelMain ClickStartGame", "wait 1", "click Canvas/PanelRedbag ClickOpen", "wait 1");
         shown = Money(Text("Canvas/PanelRedbagResult/textReward"));
         Assert.True(Play.Until(() => UserData.GetTotalCash() == cash + shown));
+        Play.Do("click Canvas/PanelRedbagResult ClickContinueGame");
+        Play.Solve();
+        Assert.True(Play.Until(() => Play.Active("Canvas/PanelWin")));
     }
 
     [Theory]

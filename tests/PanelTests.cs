@@ -34,7 +34,7 @@ public class PanelTests
     [InlineData(2, 0, 0)]      // signed today already
     public void SignInResets(int signed, int daysAgo, int coins)
     {
-        Play.Start(CRAZY2);
+        string data = Play.Start(CRAZY2);
         PlayerPrefs.SetInt("signNum", signed);
         PlayerPrefs.SetString("signData", DateTime.Now.AddDays(-daysAgo).ToString());
         Play.Do("click Canvas/PanelMain ClickSign");
@@ -43,6 +43,10 @@ public class PanelTests
         {
             Play.Do("click " + SIGN + " OnBtnGetRewordClick");
             Assert.Equal(coins, UserData.GetTotalScore());
+            Assert.Equal("已领取", SignText());
+            // claimed once: also after a restart that day
+            Play.Start(CRAZY2, true, data);
+            Play.Do("click Canvas/PanelMain ClickSign");
             Assert.Equal("已领取", SignText());
         }
     }

@@ -52,11 +52,23 @@ public static class Play
         return output + log;
     }
 
-    /// <summary>A release start's log-in prompt: its log-in button, then the saved user.</summary>
+    /// <summary>A release start's log-in prompt: its log-in button, the saved user, then the balance query's answer.</summary>
     public static void Login()
     {
         Do("click Canvas/PanelPrivacyLoginCrazyLanvenex(Clone) ClickLogin");
         Xunit.Assert.True(Until(() => UserInfoEntity.HasLogin() && !Active("Canvas/PanelPrivacyLoginCrazyLanvenex(Clone)")));
+        Do("wait 0.5");
+    }
+
+    /// <summary>Fills the shown level's blanks with the offered characters.</summary>
+    public static void Solve()
+    {
+        WordLevelInfo info = WordDataManager.Instance.GetLevelInfo(int.Parse(Get<UnityEngine.UI.Text>("Canvas/PanelGame/textLevel").text.Trim('第', '关')));
+        foreach (int cell in info.answer)
+        {
+            var option = Scene.Find("Canvas/PanelGame/rootOptions").GetComponentsInChildren<UnityEngine.UI.Text>().First(t => t.text == info.word[cell]);
+            Do("click Canvas/PanelGame ClickOption " + option.name.Substring(6));
+        }
     }
 
     public static bool Until(Func<bool> condition, float seconds = 5)

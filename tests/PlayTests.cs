@@ -179,6 +179,30 @@ public class PlayTests
         Assert.Equal(0, UserData.GetEnergy());
     }
 
+    // one energy per 600 s since the last restore, the time the game was closed included, up to 8
+    [Theory]
+    [InlineData(0, 25, 2)]
+    [InlineData(3, 600, 8)]
+    public void EnergyComesBackOverTime(int energy, int minutesAgo, int expected)
+    {
+        string data = Start(CRAZY2, true);
+        PlayerPrefs.SetInt("ENERGY", energy);
+        UserData.SetLastRestoreTime(MyUtility.currentTimeSeconds() - minutesAgo * 60);
+        Start(CRAZY2, true, data);
+        Assert.Equal(expected, UserData.GetEnergy());
+        if (expected < 8)
+        {
+            // the part of an energy already waited for is kept
+            Assert.InRange(MyUtility.currentTimeSeconds() - UserData.GetLastRestoreTime(), 300 - 130, 300 + 130);
+            StartLevel(CRAZY2);
+            Assert.Equal(("第1关", expected - 1), (Text(GAME + "textLevel"), UserData.GetEnergy()));
+        }
+        else
+        {
+            Assert.False(PlayerPrefs.HasKey("LAST_ENERGY_TIME"));
+        }
+    }
+
     [Fact]
     public void RedBagCashOnlyOnRewardLevelsOfReleaseBuilds()
     {

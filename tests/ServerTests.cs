@@ -29,16 +29,6 @@ public class ServerTests
         return hint.text;
     }
 
-    static void Solve()
-    {
-        WordLevelInfo info = WordDataManager.Instance.GetLevelInfo(int.Parse(Text("Canvas/PanelGame/textLevel").Trim('第', '关')));
-        foreach (int cell in info.answer)
-        {
-            Text option = Scene.Find("Canvas/PanelGame/rootOptions").GetComponentsInChildren<Text>().First(t => t.text == info.word[cell]);
-            Play.Do("click Canvas/PanelGame ClickOption " + option.name.Substring(6));
-        }
-    }
-
     [Theory]
     [InlineData(LV)]
     [InlineData(ZY)]
@@ -67,12 +57,12 @@ public class ServerTests
         Play.Start("com.pelviza.idiom.crazy", false);
         Play.Login();
         Play.Do("click Canvas/PanelMain ClickStartGame", "wait 0.7");
-        Solve();
+        Play.Solve();
         // level 1: cash, added at once
         Assert.True(Play.Until(() => User.cashBalance == 30));
         Assert.Equal(("0.30元", false, 2), (Text("Canvas/PanelWin/cashText"), Play.Active("Canvas/PanelWin/btnDouble"), User.GetLevel()));
         Play.Do("click Canvas/PanelWin ClickNextLevel", "wait 0.7");
-        Solve();
+        Play.Solve();
         Assert.True(Play.Until(() => User.pointBalance == 22));
         Assert.Equal("22", Text("Canvas/PanelWin/scoreText"));
         Play.Do("click Canvas/PanelWin ClickDoubleReward");

@@ -123,15 +123,37 @@ public class StartTests
         Assert.Equal(UIMessage.OK, got);
         Assert.False(Play.Active("CanvasTop/PanelMessageMiddle") || Play.Active("CanvasTop/PanelMessageMiddleTwo"));
 
-        // back (nothing in the code reads the key; its handler would call these): the pop-up,
-        // then the stacked panels from the top; the main panel stays
-        Assert.True(UIMessage.KeyPressBack());
-        Assert.False(Play.Active("CanvasTop/PanelMessage"));
-        Assert.False(UIMessage.KeyPressBack());
-        Assert.Equal("PanelTiXian", UIManager.CheckPressBack().name);
-        Assert.Equal("PanelSettings", UIManager.CheckPressBack().name);
-        Assert.Null(UIManager.CheckPressBack());
-        Assert.True(Play.Active("Canvas/PanelMain"));
+        // back: the pop-up, then the stacked panels from the top; the main panel stays
+        Play.Do("back");
+        Assert.True(!Play.Active("CanvasTop/PanelMessage") && Play.Active("Canvas/PanelTiXian"));
+        Play.Do("back");
+        Assert.True(!Play.Active("Canvas/PanelTiXian") && Play.Active(SETTINGS));
+        Play.Do("back", "back");
+        Assert.True(!Play.Active(SETTINGS) && Play.Active("Canvas/PanelMain"));
+    }
+
+    // opened from the main panel and closed again: the main panel is still shown
+    [Theory]
+    [InlineData("com.lanvenex.idiom.crazy")]
+    [InlineData("com.pelviza.idiom.zhuangyuan")]
+    public void PanelsOpenedFromTheMainPanelCloseBackToIt(string identifier)
+    {
+        Play.Start(identifier);
+        Play.Do("click " + PRIVACY + " ClickAgree");
+        UserData.RemoveEnergy(8);
+        foreach (string open in new[] { "ClickTiXian PanelTiXian", "ClickSettings PanelSettings", "ClickSign PanelSign", "ClickPanelApk PanelApk",
+            "ClickGrade PanelGrade", "ClickGuide PanelGuide", "ClickStartGame PanelEnergyEmpty", "ClickEarnCoin PanelEarnCoin" })
+        {
+            string panel = "Canvas/" + open.Split(' ')[1];
+            if (Scene.Find(panel) == null)
+            {
+                continue;   // ZhuangYuan has no coins by video
+            }
+            Play.Do("click Canvas/PanelMain " + open.Split(' ')[0]);
+            Assert.True(Play.Active(panel), open);
+            Play.Do("back");
+            Assert.True(!Play.Active(panel) && Play.Active("Canvas/PanelMain"), open);
+        }
     }
 
     [Theory]

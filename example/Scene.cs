@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using LitJson;
 using UnityEngine;
@@ -43,6 +44,7 @@ public static class Scene
         PanelEnergyEmpty=UIPanelBase PanelDuiHuan=UIPanelDuiHuan PanelDuiHuanResult=UIPanelBase PanelMessageRedBag=UIPanelBase
         PanelAddress=UIPanelAddress PanelCorrect=UIPanelCorrect PanelCashReward=UIPanelCashReward PanelApk=UIPanelApk
         PanelApkTip=UIPanelApkTip PanelExplain=UIPanelExplainCrazy2 PanelWebview=UIPanelWebview";
+    const string TEST = "MyTest=MyTest Button=Button Button1=Button";   // the test scene MyTest was made for, last
     const string TOP = @"PanelMessage=UIMessage PanelMessageMiddle=UIMessage PanelMessageMiddleTwo=UIMessage
         PanelAddAnimation=UIPanelAddAnimation UIHintMessage=UIHintMessage UILoadingMessage=UILoadingMessage";
     const string PREFABS = "PanelPrivacy=UIPanelPrivacy PanelPrivacyLoginCrazyLanvenex=UIPanelPrivacyLoginCrazyLanvenex";
@@ -100,7 +102,7 @@ public static class Scene
         GameObject canvas = Root("Canvas");
         created.AddRange(Make(canvas, "Canvas+UIManager"));
         canvas.GetComponent<UIManager>().parentTrans = canvas.transform;
-        Objects(canvas.transform, Table(products.GetValueOrDefault(identifier, products[""]), Table(COMMON)), created);
+        Objects(canvas.transform, Table(TEST, Table(products.GetValueOrDefault(identifier, products[""]), Table(COMMON))), created);
         GameObject top = Root("CanvasTop");
         created.AddRange(Make(top, "Canvas"));
         Objects(top.transform, Table(TOP), created);
@@ -206,16 +208,17 @@ public static class Scene
     }
 
     /// <summary>
-    /// Adds the named components ("A+B"); panels and singletons are remembered for references.
+    /// Adds the named components ("A+B"); the game's panels and singletons are remembered for
+    /// references.
     /// </summary>
     static List<Component> Make(GameObject go, string types, bool share = false)
     {
         var list = new List<Component>();
         foreach (string name in types.Split('+'))
         {
-            Type t = game.GetType(name) ?? typeof(Canvas).Assembly.GetType("UnityEngine." + name);
+            Type t = game.GetType(name) ?? typeof(Canvas).Assembly.GetType("UnityEngine." + name) ?? typeof(Button).Assembly.GetType("UnityEngine.UI." + name);
             Component c = Add(go, t);
-            if (share && !shared.ContainsKey(t))
+            if (share && t.Assembly == game && !shared.ContainsKey(t))
             {
                 shared[t] = c;
             }
@@ -225,10 +228,9 @@ public static class Scene
     }
 
     /// <summary>
-    /// A new object under parent with a component of type t, its fields filled (tests add MyTest
-    /// this way).
+    /// A new object under parent with a component of type t, its fields filled.
     /// </summary>
-    public static Component Add(Transform parent, string name, Type t, int depth = 0)
+    static Component Add(Transform parent, string name, Type t, int depth)
     {
         GameObject go = Child(parent, name);
         go.SetActive(false);   // awakes once filled in
@@ -340,35 +342,42 @@ public static class Scene
     }
 
     /// <summary>
-    /// The object at a path such as "Canvas/PanelMain/CashRoot", active or not.
+    /// The object at a path such as "Canvas/PanelMain/CashRoot", active or not; a part "NAME#N"
+    /// is the N-th child of that name (from 1), a plain NAME the first.
     /// </summary>
     public static GameObject Find(string path)
     {
-        string[] parts = path.Split('/', 2);
-        foreach (GameObject root in roots)
+        Transform t = null;
+        foreach (string part in path.Split('/'))
         {
-            if (root.name == parts[0])
+            string[] p = part.Split('#');
+            IEnumerable<Transform> children = t == null ? roots.Select(r => r.transform) : t.Cast<Transform>();
+            t = children.Where(c => c.name == p[0]).Skip(p.Length > 1 ? int.Parse(p[1]) - 1 : 0).FirstOrDefault();
+            if (t == null)
             {
-                Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
-                if (t)
-                {
-                    return t.gameObject;
-                }
+                return null;
             }
         }
-        return null;
+        return t.gameObject;
     }
 
     /// <summary>
-    /// The path of an object from its root.
+    /// The path of an object from its root, in the form Find reads ("NAME#N" from the second
+    /// child of a name on).
     /// </summary>
     public static string PathOf(Transform t, Transform from = null)
     {
-        string path = t.name;
+        string path = NameOf(t);
         for (t = t.parent; t != null && t != from; t = t.parent)
         {
-            path = t.name + "/" + path;
+            path = NameOf(t) + "/" + path;
         }
         return path;
+    }
+
+    static string NameOf(Transform t)
+    {
+        int n = t.parent == null ? 1 : t.parent.Cast<Transform>().TakeWhile(c => c != t).Count(c => c.name == t.name) + 1;
+        return n > 1 ? t.name + "#" + n : t.name;
     }
 }

@@ -64,8 +64,15 @@ public class AppsTests
         Play.Do("click Canvas/PanelMain ClickPanelApk");
         Assert.Equal("100%", Play.Get<Text>(ITEM + "/sliderProgress/Text").text);
         Assert.True(Play.Get<Button>(ITEM + "/btnPlay").interactable);
-        Assert.Contains("InstallApk(" + Apk(data) + ")", Play.Do("click " + ITEM + " ClickPlay"));
-        Assert.Contains("StartApp: com.example.partner started", Play.Do("click " + ITEM + " ClickPlay"));
+        Assert.Contains("InstallApk(" + Apk(data) + ")", Play.Do("click " + ITEM + "/btnPlay ClickPlay"));
+        Assert.Contains("StartApp: com.example.partner started", Play.Do("click " + ITEM + "/btnPlay ClickPlay"));
+
+        string copy = Directory.CreateTempSubdirectory("idiom-test-").FullName;   // the device's data as a new process finds it
+        Array.ForEach(Directory.GetFiles(data), f => File.Copy(f, Path.Combine(copy, Path.GetFileName(f))));
+        Play.Start(LANVENEX, false, copy);
+        Assert.True(Play.Until(() => ApkCom.getInstance().getApkInfos().Count == 1));
+        Play.Do("click Canvas/PanelMain ClickPanelApk");
+        Assert.Contains("StartApp: com.example.partner started", Play.Do("click " + ITEM + "/btnPlay ClickPlay"));
     }
 
     // downloads start only on Wi-Fi outside debug; the periodic check starts them once Wi-Fi comes
@@ -114,12 +121,15 @@ public class AppsTests
         Assert.False(File.Exists(Apk(data) + ".tmp"));
     }
 
+    // a public call that no panel makes, and the second of the same-named withdrawal options
     [Fact]
-    public void CpaReportReachesTheServerWithItsToken()
+    public void CpaReportByCallAndTheSecondWithdrawalOptionByNumber()
     {
-        Play.Start(LANVENEX);
-        CSSendUtil.SendInfo(CSSendUtil.TYPE_JH);
-        string log = Play.Do("wait 1");
-        Assert.Contains("CSSendInfoReponse code=200 msg=ok", log);
+        Play.Start("com.pelviza.idiom.zhuangyuan");
+        Assert.Contains("CSSendInfoReponse code=200 msg=ok", Play.Do("call CSSendUtil SendInfo jh", "wait 1"));
+        const string OPTION = "Canvas/PanelTiXian/rootQuickWithDrawContent/prefabButton(Clone)";
+        Play.Do("click Canvas/PanelMain ClickTiXian", "click " + OPTION + "#2 ClickBtn");
+        Assert.Equal(("spriteUnSelect", "spriteSelect"), (Play.Get<Image>(OPTION).sprite.name, Play.Get<Image>(OPTION + "#2").sprite.name));
+        Assert.Contains("rootQuickWithDrawContent/prefabButton(Clone)#2/textMoney text: 50.00元", Play.Do("show"));
     }
 }

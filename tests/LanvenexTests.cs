@@ -37,7 +37,7 @@ public class LanvenexTests
         Play.Do("click Canvas/PanelMain ClickTiXian", "click Canvas/PanelTiXian ClickTiXianRecord", "wait 1");
         Assert.Equal("暂无提现记录", Text("Canvas/PanelTiXianRecord/textHint"));
         AddCoins(3500);
-        Play.Do("click Canvas/PanelMain ClickTiXian", "wait 1", "click Canvas/PanelTiXian ClickTiXianShuoMing");
+        Play.Do("open Canvas/PanelMain", "click Canvas/PanelMain ClickTiXian", "wait 1", "click Canvas/PanelTiXian ClickTiXianShuoMing");
         Assert.Equal("提现说明", Text("CanvasTop/PanelMessage/textTitle"));
         Play.Do("click CanvasTop/PanelMessage ClickClose");
         // the new user's 0.3 task is open: its button is shown and selected
@@ -85,7 +85,7 @@ public class LanvenexTests
         // the open pays once for the level, the result panel once more
         Assert.True(Play.Until(() => UserData.GetTotalCash() > shown + 399));
         int cash = UserData.GetTotalCash();
-        Play.Do("click Canvas/PanelRedbagResult ClickContinueGame", "click Canvas/PanelMain ClickStartGame", "wait 1");
+        Play.Do("click Canvas/PanelRedbagResult ClickContinueGame", "open Canvas/PanelMain", "click Canvas/PanelMain ClickStartGame", "wait 1");
         Assert.False(Play.Active("Canvas/PanelRedbag"));
         Assert.Equal(MyUtility.getMoneyStringWithoutYuan(cash), Text("Canvas/PanelGame/ImageRedbagHint/textRedbagCash"));
         Play.Do("click Canvas/PanelGame/ImageRedbagHint ClickBtn");
@@ -94,7 +94,7 @@ public class LanvenexTests
         Assert.Contains("UIHintMessage:余额满100即可提现.", Play.Do("click Canvas/PanelTiXianRedbag ClickWithDraw"));
         // the next day the envelope comes again, but the level pays no more
         PlayerPrefs.SetString("DAY_RED_BAG", DateTime.Now.AddDays(-1).ToString());
-        Play.Do("click Canvas/PanelMain ClickStartGame", "wait 1", "click Canvas/PanelRedbag ClickOpen", "wait 1");
+        Play.Do("open Canvas/PanelMain", "click Canvas/PanelMain ClickStartGame", "wait 1", "click Canvas/PanelRedbag ClickOpen", "wait 1");
         shown = Money(Text("Canvas/PanelRedbagResult/textReward"));
         Assert.True(Play.Until(() => UserData.GetTotalCash() == cash + shown));
     }
@@ -147,10 +147,10 @@ public class LanvenexTests
         Assert.Equal(80, UserData.GetTotalScore());
         for (int i = 1; i < 10; i++)
         {
-            Play.Do("click Canvas/PanelMain ClickEarnCoin", "click Canvas/PanelEarnCoin ClickNo");
+            Play.Do("open Canvas/PanelMain", "click Canvas/PanelMain ClickEarnCoin", "click Canvas/PanelEarnCoin ClickNo");
         }
         Assert.Equal(260, UserData.GetTotalScore());
-        Assert.Contains("UIHintMessage:歇一歇，明日还可以领取", Play.Do("click Canvas/PanelMain ClickEarnCoin"));
+        Assert.Contains("UIHintMessage:歇一歇，明日还可以领取", Play.Do("open Canvas/PanelMain", "click Canvas/PanelMain ClickEarnCoin"));
         Assert.False(Play.Active("Canvas/PanelEarnCoin"));
         Assert.Equal(260, UserData.GetTotalScore());
     }

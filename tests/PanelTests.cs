@@ -14,9 +14,11 @@ public class PanelTests
     public void SignInGivesTodaysCoinsOnceADay()
     {
         string data = Play.Start(CRAZY2);
-        Play.Do("click Canvas/PanelMain ClickSign", "click " + SIGN + " OnBtnGetRewordClick");
+        Play.Do("click Canvas/PanelMain ClickSign", "click " + SIGN + "/btnSign OnBtnGetRewordClick");
         Assert.Equal(100, UserData.GetTotalScore());
         Assert.Equal("已领取", SignText());
+        Assert.Contains("refused: " + SIGN + "/btnSign is not interactable", Play.Do("click " + SIGN + "/btnSign OnBtnGetRewordClick"));
+        Assert.Equal(100, UserData.GetTotalScore());
         Play.Start(CRAZY2, true, data);   // later the same day
         Play.Do("click Canvas/PanelMain ClickSign");
         Assert.Equal("已领取", SignText());
@@ -41,7 +43,7 @@ public class PanelTests
         Assert.Equal(coins == 0 ? "已领取" : "立即领取", SignText());
         if (coins > 0)
         {
-            Play.Do("click " + SIGN + " OnBtnGetRewordClick");
+            Play.Do("click " + SIGN + "/btnSign OnBtnGetRewordClick");
             Assert.Equal(coins, UserData.GetTotalScore());
             Assert.Equal("已领取", SignText());
         }
@@ -122,9 +124,7 @@ public class PanelTests
         Assert.Null(Scene.Find("Canvas/PanelCashReward"));
 
         Transform canvas = Scene.Find("Canvas").transform;
-        new GameObject("Button").transform.SetParent(canvas, false);
-        new GameObject("Button1").transform.SetParent(canvas, false);
-        var test = (MyTest)Scene.Add(canvas, "MyTest", typeof(MyTest));
+        var test = Play.Get<MyTest>("Canvas/MyTest");   // the start's scene holds MyTest's test scene
         test.targetIndex = 3;
         test.arrayLength = 6;
         test.constLength = 3;

@@ -168,6 +168,7 @@ public class StartTests
             Assert.Equal(!debugView, Play.Active("Canvas/PanelMain/CashRoot"));
             Assert.Equal(!debugView, Play.Active("Canvas/PanelMain/CheckState"));
             Assert.Equal(debugView, Play.Active("Canvas/PanelMain/DebugSwitch"));
+            Assert.Equal(debugView, Play.Do("show").Contains("DebugSwitch DebugSwitchCom"));
             Assert.True(Play.Active("Canvas/PanelMain/IOSDisable"));   // Android
         }
         finally

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.AndroidJavaClass and the Java classes the game names: com.util.ApkUtil
-// (installed packages kept in memory), com.util.OSUtil (answers from this machine),
+// (installed packages kept in installed.txt of the data folder, one a line, so that a second start
+// on that folder knows them), com.util.OSUtil (answers from this machine),
 // com.config.WeightConfig (weighted pick from the remote-config list); other calls
 // (com.pelviza.utils.UtilSystem, com.bigworld.utils.UtilSystem: share, web view, game centres) are logged.
 using System;
@@ -12,17 +13,9 @@ namespace UnityEngine;
 
 public class AndroidJavaClass
 {
-    // installed packages of each device (one device per data folder)
-    static readonly Dictionary<string, HashSet<string>> devices = new Dictionary<string, HashSet<string>>();
-    static HashSet<string> installed
-    {
-        get
-        {
-            string path = Application.persistentDataPath;
-            if (!devices.ContainsKey(path)) devices[path] = new HashSet<string>();
-            return devices[path];
-        }
-    }
+    // the installed packages of the device (one device per data folder)
+    static string InstalledList { get { return Path.Combine(Application.persistentDataPath, "installed.txt"); } }
+    static bool Installed(string package) { return File.Exists(InstalledList) && Array.IndexOf(File.ReadAllLines(InstalledList), package) >= 0; }
     readonly string className;
 
     public AndroidJavaClass(string className) { this.className = className; }
@@ -43,14 +36,14 @@ public class AndroidJavaClass
         string a = args.Length > 0 ? args[0] as string : null;
         switch (className + "." + m)
         {
-            case "com.util.ApkUtil.HasInstallApk": return installed.Contains(a);
+            case "com.util.ApkUtil.HasInstallApk": return Installed(a);
             case "com.util.ApkUtil.InstallApk":
                 // The package name is read from the file name (<package>.apk).
-                if (File.Exists(a)) installed.Add(Path.GetFileNameWithoutExtension(a));
-                else Debug.Log("InstallApk: no file " + a);
+                if (!File.Exists(a)) Debug.Log("InstallApk: no file " + a);
+                else if (!Installed(Path.GetFileNameWithoutExtension(a))) File.AppendAllLines(InstalledList, new[] { Path.GetFileNameWithoutExtension(a) });
                 return null;
             case "com.util.ApkUtil.StartApp":
-                Debug.Log(installed.Contains(a) ? "StartApp: " + a + " started" : "StartApp: " + a + " is not installed");
+                Debug.Log(Installed(a) ? "StartApp: " + a + " started" : "StartApp: " + a + " is not installed");
                 return null;
             case "com.util.OSUtil.GetOsVersion": return RuntimeInformation.OSDescription;
             case "com.util.OSUtil.GetVender": return Dmi("sys_vendor");

@@ -90,7 +90,9 @@ public class LanvenexTests
         Assert.False(Play.Active(HINT));
         int shown = Money(Text("Canvas/PanelRedbagResult/textReward"));
         Assert.InRange(shown, 400, 499);
-        // the open pays once for the level, the result panel once more
+        // the open pays once for the level, the result panel once more (their answers may come in
+        // either order: the server's total)
+        HttpConst.QueryBalance(null);
         Assert.True(Play.Until(() => UserData.GetTotalCash() > shown + 399));
         int cash = UserData.GetTotalCash();
         Play.Do("click Canvas/PanelRedbagResult ClickContinueGame");
@@ -99,7 +101,7 @@ public class LanvenexTests
         Play.Do("click Canvas/PanelGame/ImageRedbagHint ClickBtn");
         Assert.Equal(cash, Money(Text("Canvas/PanelTiXianRedbag/textCashAmount")));
         Assert.Equal($"再赚{MyUtility.getMoneyStringWithoutYuan(10000 - cash)}元即可提现", Text("Canvas/PanelTiXianRedbag/textHintRemain"));
-        Assert.Contains("UIHintMessage:余额满100即可提现.", Play.Do("click Canvas/PanelTiXianRedbag ClickWithDraw", "back"));
+        Assert.Contains("UIHintMessage:余额满100即可提现.", Play.Do("click Canvas/PanelTiXianRedbag ClickWithDraw", "click Canvas/PanelTiXianRedbag CloseUI"));
         Assert.True(Play.Active("Canvas/PanelGame"));
 
         // a later start the same day: no envelope; the next day it comes again, but the level pays no more

@@ -52,6 +52,9 @@ public static class Play
         return output + log;
     }
 
+    /// <summary>What the game logged since the last command.</summary>
+    public static string Logged => log.ToString();
+
     /// <summary>A release start's log-in prompt: its log-in button, the saved user, then the balance query's answer.</summary>
     public static void Login()
     {

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -37,9 +38,9 @@ public class ServerTests
     {
         const string PANEL = "Canvas/PanelPrivacyLoginCrazyLanvenex(Clone)";
         string data = Play.Start(identifier, false);
-        string log = Play.Do("click " + PANEL + " ClickLogin", "wait 0.5");
-        Assert.False(Play.Active(PANEL), log);
-        Assert.Contains("balance/query_balance/ 200", log);
+        Play.Do("click " + PANEL + " ClickLogin");
+        Assert.True(Play.Until(() => Play.Logged.Contains("balance/query_balance/ 200")), Play.Logged);
+        Assert.False(Play.Active(PANEL));
         string id = User.userId ?? "none";
         UserData.AddTotalScore(7);
         Assert.True(Play.Until(() => User.pointBalance == 7));
@@ -74,12 +75,12 @@ public class ServerTests
     {
         Play.Start(ZY, false);
         Play.Login();
-        Play.Do("click Canvas/PanelMain ClickTiXian", "wait 0.3", "click " + TX + " ClickSign", "wait 0.3");
+        Play.Do("click Canvas/PanelMain ClickTiXian", "wait 0.3", "click " + TX + " ClickSign");
         const string SIGN = "Canvas/PanelSign";
-        Assert.Equal("已连续签到0天", Text(SIGN + "/textSerialDay"));
-        string log = Play.Do("click " + SIGN + " ClickSign", "wait 0.3");
+        Assert.True(Play.Until(() => Text(SIGN + "/textSerialDay") == "已连续签到0天"));
+        Play.Do("click " + SIGN + " ClickSign");
+        Assert.True(Play.Until(() => Regex.IsMatch(Play.Logged, "update_sign/ 200(.|\n)*query_withdraw_data/ 200")), Play.Logged);
         Assert.Equal(("已连续签到1天", "今日已签到", false), (Text(SIGN + "/textSerialDay"), Text(SIGN + "/textBtnSign"), Play.Get<Button>(SIGN + "/btnSign").interactable));
-        Assert.Matches("update_sign/ 200(.|\n)*query_withdraw_data/ 200", log);
         Assert.Equal("今天已经签到过了", Refused(() => Play.Do("click " + SIGN + " ClickSign")));
     }
 
@@ -95,13 +96,13 @@ public class ServerTests
         Play.Login();
         UserData.AddTotalCash(30);
         Play.Until(() => User.cashBalance == 30);
-        Play.Do("click Canvas/PanelMain ClickTiXian", "wait 0.3");
+        Play.Do("click Canvas/PanelMain ClickTiXian");
         panel = Play.Get<UIPanelTiXianZhuangYuan>(TX);
+        Assert.True(Play.Until(() => panel.listBtn.Count == 5 && Text(TX + "/textMoney") == "0.30元"));
         Assert.Equal("8001 8002 8003 8004 8005", string.Join(" ", panel.listBtn.Select(b => b._WithDrawEntity.taskCode)));
         Assert.Equal(("0.30元", false), (Text(TX + "/textMoney"), Play.Active(TX + "/hintObj")));
         Assert.Equal("恭喜您，提现成功!", Refused(() => Play.Do("click " + TX + " ClickTiXianMoney")));
-        Play.Do("wait 0.2");
-        Assert.Equal("0.00元", Text(TX + "/textMoney"));
+        Assert.True(Play.Until(() => Text(TX + "/textMoney") == "0.00元"));
         Assert.DoesNotContain(panel.listBtn, b => b._WithDrawEntity.taskCode == "8001");
         Play.Do("click " + TX + " ClickGoToGame", "wait 1.2");
         Assert.True(Play.Active("Canvas/PanelGame"));
@@ -119,7 +120,8 @@ public class ServerTests
         UserData.AddTotalCash(cash);
         UserData.SetCurrentLevel(level);
         Play.Until(() => User.cashBalance == cash);
-        Play.Do("click Canvas/PanelMain ClickTiXian", "wait 0.3");
+        Play.Do("click Canvas/PanelMain ClickTiXian");
+        Assert.True(Play.Until(() => Play.Get<UIPanelTiXianZhuangYuan>(TX).listBtn.Count > 0));
         Play.Get<UIPanelTiXianZhuangYuan>(TX).listBtn.First(b => b._WithDrawEntity.cashAmount == 3000).ClickBtn();
         Assert.Equal(level > 200 ? "可提现.已完成" : "解锁200关卡,即可提现.去闯关", Text(TX + "/textHintLevel") + Text(TX + "/btnPlayGame/Text"));
         Assert.Equal(hint, Refused(() => Play.Do("click " + TX + " ClickTiXianMoney")));
@@ -197,6 +199,7 @@ public class ServerTests
             Array.ForEach(new[] { "TOTAL_CASH", "TOTAL_SCORE", "USER_LEVEL" }, PlayerPrefs.DeleteKey);
         }
         Play.Start(ZY, debug, data);
+        Play.Until(() => Text("Canvas/PanelMain/scoreText") == "20");
         Assert.Equal(("0.30元", "20", 4), (Text("Canvas/PanelMain/cashText"), Text("Canvas/PanelMain/scoreText"), UserData.GetCurrentLevel()));
         Assert.Equal((debug ? 0 : 30, debug ? 1 : 4), (User.cashBalance, User.GetLevel()));
     }

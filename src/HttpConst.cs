@@ -7,11 +7,11 @@ public class HttpConst
 {
     public const string SALT = "SALT_PLACEHOLDER";
 
-    public const string URL_ROOT = "http://ipmapi.lanvenex.example/v1";
+    public const string URL_ROOT = "https://ipmapi.lanvenex.example/v1";
 
-    public const string URL_ROOT_V2 = "http://ipmapi.lanvenex.example/v2";
+    public const string URL_ROOT_V2 = "https://ipmapi.lanvenex.example/v2";
 
-    public const string URL_ROOT_V3 = "http://ipmapi.lanvenex.example/v3";
+    public const string URL_ROOT_V3 = "https://ipmapi.lanvenex.example/v3";
 
     //用户
     public const string WX_LOGIN = "/user/login/"; //微信账号登录,获取用户信息
@@ -60,7 +60,7 @@ public class HttpConst
         }
         else if (SettingsData.IsProductionCrazy())
         {
-            return "http://api.game-two.example/v1";
+            return "https://api.game-two.example/v1";
         }
         else
         {
@@ -190,7 +190,7 @@ public class HttpConst
 
     public static void QueryBalanceV3(Action<String, String> action)
     {
-        QueryBalance("http://ipmapi.lanvenex.example/v3/balance/query_balance/", action);
+        QueryBalance("https://ipmapi.lanvenex.example/v3/balance/query_balance/", action);
     }
 
     public static void QueryBalance(string url, Action<string, string> action)
@@ -277,7 +277,7 @@ public class HttpConst
     public static void AddBalanceV2(string taskCode, int pointSum, int cashAmount,
         Action<string, AddBalanceEntity> action)
     {
-        AddBalance("http://ipmapi.lanvenex.example/v2/balance/add_balance_trans/", taskCode, pointSum, cashAmount, action);
+        AddBalance("https://ipmapi.lanvenex.example/v2/balance/add_balance_trans/", taskCode, pointSum, cashAmount, action);
     }
 
 
@@ -385,7 +385,7 @@ public class HttpConst
 
     public static void QueryWithDrawV2(Action<string, QueryWithDrawEntityCrazyLanvenex> action)
     {
-        MyHttpClient.PostWithHeaders("http://ipmapi.lanvenex.example/v2/balance/query_withdraw_data/", null,
+        MyHttpClient.PostWithHeaders("https://ipmapi.lanvenex.example/v2/balance/query_withdraw_data/", null,
             (ret, result) =>
             {
                 if (ret.Equals(""))
@@ -429,6 +429,11 @@ public class HttpConst
                         errorInfo?.Invoke(re);
                     }
                 }
+                else
+                {
+                    UIHintMessage.Show(ret);
+                    errorInfo?.Invoke(new RespBase { content = ret });
+                }
             }
         );
     }
@@ -442,7 +447,7 @@ public class HttpConst
     public static void AddCashTransV3(string taskCode, int cash, Action<string, CashTransEntity> action,
         Action<RespBase> errorInfo = null)
     {
-        AddCashTrans("http://ipmapi.lanvenex.example/v3/balance/add_cash_trans/", taskCode, cash, action, errorInfo);
+        AddCashTrans("https://ipmapi.lanvenex.example/v3/balance/add_cash_trans/", taskCode, cash, action, errorInfo);
     }
 
     //分页查询提现历史

@@ -46,7 +46,14 @@ public class ApkDownloadCom :MonoBehaviour
 
 	public IEnumerator DownloadFile(System.Uri uri, string downloadFileName,Slider sliderProgress = null)
 	{
-		long length = GetLength (apkInfo.path);
+		long length;
+		try {
+			length = GetLength (apkInfo.path);
+		} catch (WebException e) {
+			Debug.LogError (e.Message);
+			com.ootii.Messages.MessageDispatcher.SendMessageData (Events.EVENT_APK_DOWNLOAD_ERROR, this, 0);
+			yield break;
+		}
 		strFileTmp = string.Format ("{0}.tmp", downloadFileName);
 		long offset = GetFileLength (strFileTmp);
 		using (UnityWebRequest downloader = UnityWebRequest.Get (uri)) {

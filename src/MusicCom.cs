@@ -47,11 +47,11 @@ public class MusicCom : MonoBehaviour
     {
         if (UserData.GetMusic())
         {
-            imageMusic.sprite = spriteOff;
+            imageMusic.sprite = spriteOn;
         }
         else
         {
-            imageMusic.sprite = spriteOn;
+            imageMusic.sprite = spriteOff;
         }
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 public class QueryPointTransEntity
 {
-    public int pageInde;
+    public int pageIndex;
 
     public int pageSum;
 

@@ -45,11 +45,11 @@ public class SoundCom : MonoBehaviour
     {
         if (UserData.GetSound())
         {
-            imageSound.sprite = spriteOff;
+            imageSound.sprite = spriteOn;
         }
         else
         {
-            imageSound.sprite = spriteOn;
+            imageSound.sprite = spriteOff;
         }
     }
 }

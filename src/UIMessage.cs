@@ -179,9 +179,8 @@ public class UIMessage : MonoBehaviour
     }
     void Awake()
     {
-        // Only the first instance to wake claims the plain slot; Show also looks it up when still
-        // unset.
-        if(instance == null)
+        // Only the plain panel claims the plain slot; Show also looks it up when still unset.
+        if(instance == null && name == "PanelMessage")
         {
             instance = this;
         }

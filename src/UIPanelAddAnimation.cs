@@ -61,13 +61,14 @@ public class UIPanelAddAnimation : MonoBehaviour
         {
             instance = this;
         }
+        // Start position captured once, before the first OnEnable, so each showing resets the
+        // flying text to it.
+        amountTextPosition = amountText.transform.position;
     }
 
     // Start is called before the first frame update
     void Start()
     {
-        // Start position captured once so each showing resets the flying text to it.
-        amountTextPosition = amountText.transform.position;
     }
 
     void OnEnable()

@@ -43,8 +43,8 @@ public class UIPanelApkTip : MonoBehaviour {
         objBtnClose.SetActive(false);
         textCount.gameObject.SetActive(true);
 
-        LeanTween.value(5, 1, 5).setOnUpdate((float f)=> {
-            textCount.text = "" + Mathf.FloorToInt(f); }).setOnComplete(()=> {
+        LeanTween.value(5, 0, 5).setOnUpdate((float f)=> {
+            textCount.text = "" + Mathf.CeilToInt(f); }).setOnComplete(()=> {
                 textCount.gameObject.SetActive(false);
                 objBtnClose.SetActive(true);
             });

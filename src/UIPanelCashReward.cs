@@ -45,7 +45,7 @@ public class UIPanelCashReward : MonoBehaviour
             {
                 objResultPage.SetActive(true);
             }
-            hasClick = false;
+            hasClick = true;
         }
         SoundBase.Instance.PlaySound(SoundBase.Instance.coin);
 

@@ -22,8 +22,11 @@ public class UIPanelDuiHuan : UIPanelBase
         // it.
         MyHttpClient.Get("http://api.shop-server.example/wangnew/goods/list", (Dictionary<string, object>)null, (ret, response) =>
         {
-            ShopProductList._instance = JsonMapper.ToObject<ShopProductList>(response);
-            CreateAllItem();
+            if (ret.Equals(""))
+            {
+                ShopProductList._instance = JsonMapper.ToObject<ShopProductList>(response);
+                CreateAllItem();
+            }
         });
     }
 

@@ -187,14 +187,13 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
 
         int w = PlayerPrefs.GetInt("DAY_EARN_COIN_TIMES", 0);
 
-        // w is read before the video, so the callback writes w + 1 even if clicked again
-        // meanwhile.
         if (w < 10)
         {
             ADManager.ShowRewardVideo("", 0, "", (int paramInt, string paramStr) =>
             {
-                // The count rises only when the video callback runs, not on the click itself.
-                PlayerPrefs.SetInt("DAY_EARN_COIN_TIMES", w + 1);
+                // The count rises only when the video callback runs, not on the click itself; it is
+                // read again here, so two videos count twice.
+                PlayerPrefs.SetInt("DAY_EARN_COIN_TIMES", PlayerPrefs.GetInt("DAY_EARN_COIN_TIMES", 0) + 1);
                 UIManager.OpenUI("PanelEarnCoin", false);
             });
 

@@ -23,15 +23,16 @@ public class UIPanelRedbagLanvenex : UIPanelBase
     {
         // Cash is added only once per level. The flag and the date are set in the same branch, so
         // the daily auto-popup stops.
+        int addCash = 0;
         if (!UserData.HasOpenRedBag(UserData.GetCurrentLevel()))
         {
-            UserData.AddTotalCash(RewardRedbagCrazyLanvenex.GetRewardRedbagCount());
+            addCash = RewardRedbagCrazyLanvenex.GetRewardRedbagCount();
             UserData.OpenRedBag(UserData.GetCurrentLevel());
             UserData.SetLastDayGetRedbag(DateTime.Now);
         }
 
         CloseUI();
 
-        UIManager.OpenUI("PanelRedbagResult", false);
+        UIManager.OpenUI("PanelRedbagResult", false).GetComponent<UIPanelRedbagResultLanvenex>().AddCash(addCash);
     }
 }

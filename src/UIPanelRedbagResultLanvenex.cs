@@ -21,12 +21,10 @@ public class UIPanelRedbagResultLanvenex : UIPanelBase
     }
 
     /// <summary>
-    /// Runs each time the panel is enabled and adds the envelope reward to total cash on every run.
+    /// The reward is added by AddCash, which the envelope's open calls once.
     /// </summary>
     private void OnEnable()
     {
-        int addCash = RewardRedbagCrazyLanvenex.GetRewardRedbagCount();
-        AddCash(addCash);
         textDate.text = string.Format("活动时间:{0}", DateUtil.GetNowMonthDay());
     }
 
@@ -35,9 +33,9 @@ public class UIPanelRedbagResultLanvenex : UIPanelBase
         UserData.AddTotalCash(cash);
         textReward.text = string.Format("+<size=55>{0}</size>元", MyUtility.getMoneyStringWithoutYuan(cash));
         textRewardTotal.text = string.Format("余额<size=40>{0}</size>元", MyUtility.getMoneyStringWithoutYuan(UserData.GetTotalCash()));
-        // Remaining amount is 10000 minus the balance in the same units, e.g. 10000 - 2500 = 7500.
-        // It goes negative once the balance passes 10000.
-        textRemainHint.text = string.Format("再赚{0}元即可提现", MyUtility.getMoneyStringWithoutYuan(10000 - UserData.GetTotalCash()));
+        // Remaining amount is 10000 minus the balance in the same units, e.g. 10000 - 2500 = 7500;
+        // none once the balance passes 10000.
+        textRemainHint.text = string.Format("再赚{0}元即可提现", MyUtility.getMoneyStringWithoutYuan(Mathf.Max(0, 10000 - UserData.GetTotalCash())));
     }
 
     /// <summary>

@@ -81,6 +81,7 @@ public class UIPanelSignLocalCrazy2 : MonoBehaviour
         }
         else
         {
+            btnSign.interactable = true;
             btnSign.GetComponentInChildren<Text>().text = "立即领取";
         }
 

@@ -24,7 +24,7 @@ public class UIPanelTiXianRedbagCrazyLanvenex : UIPanelBase
     private void OnEnable()
     {
         textCashAmount.text = string.Format("余额<size=55>{0}</size>元", MyUtility.getMoneyStringWithoutYuan(UserData.GetTotalCash()));
-        textHintRemain.text = string.Format("再赚{0}元即可提现", MyUtility.getMoneyStringWithoutYuan(10000 - UserData.GetTotalCash()));
+        textHintRemain.text = string.Format("再赚{0}元即可提现", MyUtility.getMoneyStringWithoutYuan(Mathf.Max(0, 10000 - UserData.GetTotalCash())));
         textDate.text = string.Format("活动时间:{0}", DateUtil.GetNowMonthDay());
     }
 

@@ -209,7 +209,7 @@ public class UIPanelTiXianZhuangYuan : MonoBehaviour
     }
 
     /// <summary>
-    /// Both paths select listBtn[0], so at least one option must exist or the index throws.
+    /// Both paths select listBtn[0]; the debug options always hold one, the server's may hold none.
     /// </summary>
     private void RequestData()
     {
@@ -225,7 +225,10 @@ public class UIPanelTiXianZhuangYuan : MonoBehaviour
             {
                 _queryWithDrawEntity = entity;
                 Refresh();
-                ClickBtn(listBtn[0]);
+                if (listBtn.Count > 0)
+                {
+                    ClickBtn(listBtn[0]);
+                }
             });
         }
     }

@@ -80,7 +80,7 @@ public class UIPanelWinResultCrazyLanvenex : UIPanelBase
         if (textHintWithDraw != null)
         {
             // Example: score 150000 gives 3000 - 1500 = 1500 remaining.
-            int remain = 3000 - UserData.GetTotalScore() / 100;
+            int remain = Mathf.Max(0, 3000 - UserData.GetTotalScore() / 100);
             textHintWithDraw.text = string.Format("距离30元提现额度还差<color=red>{0}</color>元", MyUtility.getMoneyStringWithoutYuan(remain));
         }
     }

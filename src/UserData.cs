@@ -30,7 +30,7 @@ public class UserData
         //这关完成扣除之前的得分
         if (lastScore > 0)
         {
-            ClearLevelScore(UserData.GetCurrentLevel());
+            ClearLevelScore(level);
             UserData.AddTotalScore(-lastScore);
             return true;
         }

@@ -109,6 +109,31 @@ public class AppsTests
         }
     }
 
+    // the server cannot be reached when the download asks for the size: the periodic check tries again
+    [Fact]
+    public void DownloadThatCannotStartIsTriedAgain()
+    {
+        Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+        float scale = UnityHost.timeScale;
+        try
+        {
+            string data = Play.Start(LANVENEX, false);
+            Assert.True(Play.Until(() => ApkCom.getInstance().getApkInfos().Count == 1));
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            UnityHost.timeScale = 0;
+            Play.ServerDown(() => Play.Do("wait 31"));
+            Assert.False(File.Exists(Apk(data)));
+            Play.Do("wait 31");
+            UnityHost.timeScale = scale;
+            Assert.True(Play.Until(() => File.Exists(Apk(data)), 3));
+        }
+        finally
+        {
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            UnityHost.timeScale = scale;
+        }
+    }
+
     [Fact]
     public void DownloadResumesFromItsTmpFile()
     {

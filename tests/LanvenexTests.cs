@@ -45,6 +45,9 @@ public class LanvenexTests
         // the new user's 0.3 task is open: its button is shown and selected
         Assert.True(Play.Active("Canvas/PanelTiXian/btn3Jiao/imageSelected"));
         Assert.Equal("约0.35元", Text("Canvas/PanelTiXian/textCoinToMoney"));
+        // no answer: told so, and the withdrawal can be sent again
+        Play.ServerDown(() => Assert.Contains("UIHintMessage:Cannot connect", Play.Do("click Canvas/PanelTiXian ClickTiXian", "wait 1")));
+        Assert.False(UILoadingMessage.IsShowing());
         Play.Do("click Canvas/PanelTiXian ClickTiXian");
         Assert.True(Play.Until(() => Text("Canvas/PanelTiXian/textCoin") == "500"));
         Assert.Equal("提现成功", Text("CanvasTop/PanelMessageMiddle/textTitle"));
@@ -90,10 +93,9 @@ public class LanvenexTests
         Assert.False(Play.Active(HINT));
         int shown = Money(Text("Canvas/PanelRedbagResult/textReward"));
         Assert.InRange(shown, 400, 499);
-        // the open pays once for the level, the result panel once more (their answers may come in
-        // either order: the server's total)
+        // the open pays once for the level: the server's total
         HttpConst.QueryBalance(null);
-        Assert.True(Play.Until(() => UserData.GetTotalCash() > shown + 399));
+        Assert.True(Play.Until(() => UserData.GetTotalCash() == shown));
         int cash = UserData.GetTotalCash();
         Play.Do("click Canvas/PanelRedbagResult ClickContinueGame");
         Assert.Equal("第1关", Text("Canvas/PanelGame/textLevel"));
@@ -111,8 +113,7 @@ public class LanvenexTests
         PlayerPrefs.SetString("DAY_RED_BAG", DateTime.Now.AddDays(-1).ToString());
         Play.Start(ID, false, data);
         Play.Do("click Canvas/PanelMain ClickStartGame", "wait 1", "click Canvas/PanelRedbag ClickOpen", "wait 1");
-        shown = Money(Text("Canvas/PanelRedbagResult/textReward"));
-        Assert.True(Play.Until(() => UserData.GetTotalCash() == cash + shown));
+        Assert.Equal(0, Money(Text("Canvas/PanelRedbagResult/textReward")));
         Play.Do("click Canvas/PanelRedbagResult ClickContinueGame");
         Play.Solve();
         Assert.True(Play.Until(() => Play.Active("Canvas/PanelWin")));
@@ -134,7 +135,7 @@ public class LanvenexTests
     {
         Start(true);
         PlayerPrefs.SetInt("TOTAL_CASH", cash);
-        Play.Do("open Canvas/PanelRedbagResult");
+        Play.Do("open Canvas/PanelRedbag", "click Canvas/PanelRedbag ClickOpen");
         int reward = Money(Text("Canvas/PanelRedbagResult/textReward"));
         Assert.InRange(reward, min, max);
         Assert.Equal(cash + reward, Money(Text("Canvas/PanelRedbagResult/textRewardTotal")));

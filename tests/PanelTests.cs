@@ -25,6 +25,10 @@ public class PanelTests
         Assert.False(Play.Get<Button>(SIGN + "/btnSign").interactable);
         Assert.True(Play.Active(SIGN + "/itemArraySevenDays0/objSigned"));
         Assert.False(Play.Active(SIGN + "/itemArraySevenDays1/objSigned"));
+        // the next day in the same run: the second day's coins
+        PlayerPrefs.SetString("signData", DateTime.Now.AddDays(-1).ToString());
+        Play.Do("click " + SIGN + " ClickClose", "click Canvas/PanelMain ClickSign", "click " + SIGN + "/btnSign OnBtnGetRewordClick");
+        Assert.Equal(400, UserData.GetTotalScore());
     }
 
     // signed days and the last sign-in some days ago -> the coins of the next claim (0: none today)

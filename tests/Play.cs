@@ -13,6 +13,8 @@ using UnityEngine;
 public static class Play
 {
     static WebApplication server;
+    static readonly server::GameServer game = new server::GameServer();
+    static string url = "http://127.0.0.1:0";
     static readonly StringWriter log = new StringWriter();
 
     static void StartServer()
@@ -22,13 +24,30 @@ public static class Play
             return;
         }
         var builder = WebApplication.CreateBuilder();
-        builder.WebHost.UseUrls("http://127.0.0.1:0");
+        builder.WebHost.UseUrls(url);
         builder.Logging.ClearProviders();
         server = builder.Build();
-        server.Run(new server::GameServer().Handle);
+        server.Run(game.Handle);
         server.StartAsync().GetAwaiter().GetResult();
-        Environment.SetEnvironmentVariable("HTTP_PROXY", server.Urls.First());
+        url = server.Urls.First();
+        Environment.SetEnvironmentVariable("HTTP_PROXY", url);
         Console.SetOut(log);
+    }
+
+    /// <summary>Runs the steps while the server stand-in is stopped, then starts it again on its port with its state.</summary>
+    public static void ServerDown(Action steps)
+    {
+        server.StopAsync().GetAwaiter().GetResult();
+        server.DisposeAsync().AsTask().GetAwaiter().GetResult();
+        server = null;
+        try
+        {
+            steps();
+        }
+        finally
+        {
+            StartServer();
+        }
     }
 
     /// <summary>Builds the product's scene on a new data folder (or the given one, for a second start).</summary>

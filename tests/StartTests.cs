@@ -87,19 +87,19 @@ public class StartTests
     {
         string data = Play.Start(CRAZY2);
         Play.Do("click Canvas/PanelMain ClickSettings");
-        Assert.Equal("spriteOff", Sprite(SETTINGS + "/Music/imageMusic"));   // on: the switch-off picture
-        Assert.Equal("spriteOff", Sprite(SETTINGS + "/Sound/imageSound"));
+        Assert.Equal("spriteOn", Sprite(SETTINGS + "/Music/imageMusic"));
+        Assert.Equal("spriteOn", Sprite(SETTINGS + "/Sound/imageSound"));
         Play.Do("click " + SETTINGS + "/Music ClickSwitch", "click " + SETTINGS + "/Sound ClickSwitch");
         Assert.False(Play.Get<AudioSource>("SoundBG").isPlaying);
         Assert.True(Play.Get<AudioSource>("SoundBase").mute);
-        Assert.Equal("spriteOn", Sprite(SETTINGS + "/Music/imageMusic"));
+        Assert.Equal("spriteOff", Sprite(SETTINGS + "/Music/imageMusic"));
 
         Play.Start(CRAZY2, true, data);
         Assert.False(Play.Get<AudioSource>("SoundBG").isPlaying);
         Assert.True(Play.Get<AudioSource>("SoundBase").mute);
         Play.Do("click Canvas/PanelMain ClickSettings");
-        Assert.Equal("spriteOn", Sprite(SETTINGS + "/Music/imageMusic"));
-        Assert.Equal("spriteOn", Sprite(SETTINGS + "/Sound/imageSound"));
+        Assert.Equal("spriteOff", Sprite(SETTINGS + "/Music/imageMusic"));
+        Assert.Equal("spriteOff", Sprite(SETTINGS + "/Sound/imageSound"));
         Play.Do("click " + SETTINGS + "/Music ClickSwitch");
         Assert.True(Play.Get<AudioSource>("SoundBG").isPlaying);
     }
@@ -108,7 +108,8 @@ public class StartTests
     public void MessagesTakeOnePopUpPerSlotCallBackAndBackClosesTheTopOne()
     {
         Play.Start(CRAZY2);
-        Play.Do("click " + PRIVACY + " ClickAgree", "click Canvas/PanelMain ClickSettings", "click Canvas/PanelMain ClickTiXian",
+        UIMessage.ShowMiddle("提示", "好");   // the middle panel wakes first; the plain slot stays the plain panel's
+        Play.Do("click CanvasTop/PanelMessageMiddle ClickOk", "click " + PRIVACY + " ClickAgree", "click Canvas/PanelMain ClickSettings", "click Canvas/PanelMain ClickTiXian",
             "click Canvas/PanelTiXian ClickTiXianShuoMing");
         Assert.Equal("提现说明", Text("CanvasTop/PanelMessage/textTitle"));
         int got = 0;
@@ -165,7 +166,9 @@ public class StartTests
         PlayerPrefs.SetInt("TOTAL_SCORE", 100);
         Play.Do("open Canvas/PanelCorrect");
         int gain = int.Parse(Text("Canvas/PanelCorrect/scoreText"));
+        Play.Get<Transform>(ADD + "/amountText").position = new Vector3(0, 100, 0);
         Play.Do("click Canvas/PanelCorrect " + click);
+        Assert.InRange(Play.Get<Transform>(ADD + "/amountText").position.y, 1, 99);   // on its way from where it stands
         Assert.Equal("100", Text(ADD + "/scoreText"));
         Assert.Equal(gain + times, Text(ADD + "/amountText"));
         Assert.True(Play.Until(() => !Play.Active(ADD + "/amountText"), 1.2f));

@@ -72,6 +72,7 @@ public static class Random
 public static class Mathf
 {
     public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+    public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
     public static int Max(int a, int b) { return Math.Max(a, b); }
     public static float Clamp01(float value) { return Math.Clamp(value, 0f, 1f); }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -63,13 +62,13 @@ public class MyTest : MonoBehaviour
         // Relies on objects named "Canvas" and "Canvas/Button" in the scene; Find returns null
         // when either is missing.
         GameObject goCanvas = GameObject.Find("Canvas");
-        GameObject goTemp = (GameObject)Instantiate(prefabGoldAddAni1, goCanvas.transform);
+        GameObject goTemp = Instantiate(prefabGoldAddAni1, goCanvas.transform);
         GoldAddAni1 ga1 = goTemp.GetComponent<GoldAddAni1>();
         ga1.transTarget = GameObject.Find("Canvas/Button").transform;
-        ga1.action = new Action(() =>
+        ga1.action = () =>
         {
             Debug.Log("播放完毕");
-        });
+        };
     }
     /// <summary>
     /// Same as ClickTest1, but this animation also needs a start transform and flies toward
@@ -78,14 +77,14 @@ public class MyTest : MonoBehaviour
     public void ClickTest2()
     {
         GameObject goCanvas = GameObject.Find("Canvas");
-        GameObject goTemp = (GameObject)Instantiate(prefabGoldAddAni2, goCanvas.transform);
+        GameObject goTemp = Instantiate(prefabGoldAddAni2, goCanvas.transform);
         GoldAddAni2 ga1 = goTemp.GetComponent<GoldAddAni2>();
         ga1.transStart = this.transStart;
         ga1.transTarget = GameObject.Find("Canvas/Button1").transform;
-        ga1.action = new Action(() =>
+        ga1.action = () =>
         {
             Debug.Log("播放完毕");
-        });
+        };
     }
     /// <summary>
     /// Same flow as ClickTest2 with the smaller prefab; it still uses the GoldAddAni2 component.
@@ -93,13 +92,13 @@ public class MyTest : MonoBehaviour
     public void ClickTest3()
     {
         GameObject goCanvas = GameObject.Find("Canvas");
-        GameObject goTemp = (GameObject)Instantiate(prefabGoldAddAni2Min, goCanvas.transform);
+        GameObject goTemp = Instantiate(prefabGoldAddAni2Min, goCanvas.transform);
         GoldAddAni2 ga1 = goTemp.GetComponent<GoldAddAni2>();
         ga1.transStart = this.transStart;
         ga1.transTarget = GameObject.Find("Canvas/Button1").transform;
-        ga1.action = new Action(() =>
+        ga1.action = () =>
         {
             Debug.Log("播放完毕");
-        });
+        };
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,7 +19,7 @@ public class UIPanelDuiHuan : UIPanelBase
 
         // The response replaces the shared ShopProductList instance before items are built from
         // it.
-        MyHttpClient.Get("http://api.shop-server.example/wangnew/goods/list", (Dictionary<string, object>)null, (ret, response) =>
+        MyHttpClient.Get("http://api.shop-server.example/wangnew/goods/list", null, (ret, response) =>
         {
             if (ret.Equals(""))
             {

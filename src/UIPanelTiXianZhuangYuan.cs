@@ -142,7 +142,7 @@ public class UIPanelTiXianZhuangYuan : MonoBehaviour
         }
 
         //临时 新手
-        if ((int)btn._WithDrawEntity.cashAmount == 30)
+        if (btn._WithDrawEntity.cashAmount == 30)
         {
             hintObj.SetActive(false);
             return;
@@ -290,7 +290,7 @@ public class UIPanelTiXianZhuangYuan : MonoBehaviour
         }
 
         TalkingDataAPI.getInstance().SendEvent(Events.EVENT_UI_TIXIAN_CLICK_GET, 1); //提现页比例-点击领取
-        HttpConst.AddCashTrans(selectedBtn._WithDrawEntity.taskCode, (int)selectedBtn._WithDrawEntity.cashAmount,
+        HttpConst.AddCashTrans(selectedBtn._WithDrawEntity.taskCode, selectedBtn._WithDrawEntity.cashAmount,
              (string s, CashTransEntity entity) =>
              {
                  UIHintMessage.Show("恭喜您，提现成功!", 1);

@@ -61,7 +61,7 @@ public class UIPanelWin : UIPanelBase
             {
                 HttpConst.QueryAward("6010", (string s, TaskAwardEntity entity) =>
                 {
-                    StartAddCount((int)entity.cashAmount, (int)entity.pointSum);
+                    StartAddCount(entity.cashAmount, entity.pointSum);
                 }, curLevel);
             }
         }
@@ -142,7 +142,7 @@ public class UIPanelWin : UIPanelBase
 
         UmengAPI.getInstance().FinishLevel(curLevel + "");
 
-        TalkingDataAPI.getInstance().SetLevel((int)curLevel); //当前关卡数。
+        TalkingDataAPI.getInstance().SetLevel(curLevel); //当前关卡数。
 
 
         // A full-screen ad appears on every fifth level after 10, for example 15, 20 and 25.

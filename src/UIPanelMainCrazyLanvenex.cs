@@ -217,8 +217,7 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
         }
         else
         {
-            DateTime d = DateTime.MinValue;
-            return d.ToString();
+            return DateTime.MinValue.ToString();
         }
     }
 

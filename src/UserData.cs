@@ -10,7 +10,6 @@ public class UserData
 
     public static void AddLevelScore(int level, int score)
     {
-        int lastScore = GetLevelScore(level);
         PlayerPrefs.SetInt("LEVEL_SCORE_" + level, score);
     }
 
@@ -98,14 +97,12 @@ public class UserData
 
     static public int GetTodayTotalNum()
     {
-        int c = PlayerPrefs.GetInt(DateUtil.GetTodayDate() + ":Word", 0);
-        return c;
+        return PlayerPrefs.GetInt(DateUtil.GetTodayDate() + ":Word", 0);
     }
 
     static public int GetTodayLevelCount()
     {
-        int c = PlayerPrefs.GetInt(DateUtil.GetTodayDate() + ":Level", 0);
-        return c;
+        return PlayerPrefs.GetInt(DateUtil.GetTodayDate() + ":Level", 0);
     }
 
     static public void AddTodayLevelCount()
@@ -513,8 +510,7 @@ public class UserData
             return PlayerPrefs.GetString("DAY_RED_BAG");
         }
 
-        DateTime tim = DateTime.MinValue;
-        return tim.ToString();
+        return DateTime.MinValue.ToString();
     }
 
     public static void SetLastDayGetRedbag(DateTime dateTime)

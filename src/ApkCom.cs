@@ -253,8 +253,8 @@ public class ApkCom : MonoBehaviour
 	{
 		List<_3rd.Apk.ApkInfo> listApk = _instance.GetHasDownloadApk();
 		if (null != listApk && listApk.Count > 0) {
-			int rumdom = UnityEngine.Random.Range (0, listApk.Count);
-			_3rd.Apk.ApkInfo apkInfo = listApk [rumdom];
+			int index = UnityEngine.Random.Range (0, listApk.Count);
+			_3rd.Apk.ApkInfo apkInfo = listApk [index];
 			GameObject panelApkTip = UIManager.OpenUI ("PanelApkTip", false);
 			panelApkTip.GetComponent<UIPanelApkTip> ().SetApkInfo (apkInfo);
 			panelApkTip.GetComponent<UIPanelApkTip> ().SetShowUI (showQuitGameUI);

@@ -23,7 +23,7 @@ public class CSSendInfoReponse
 public class CSSendUtil
 {
     private static OSInfo osInfo;
-    private const string slot = "YOUR_CPA_SALT";
+    private const string salt = "YOUR_CPA_SALT";
     public const string TYPE_JH = "jh";
     public const string TYPE_ZC = "zc";
     public const string TYPE_HX = "hx";
@@ -51,7 +51,7 @@ public class CSSendUtil
         string xid = string.IsNullOrEmpty(osInfo.imei) ? osInfo.androidId : osInfo.imei;
         // Token is the upper-case MD5 of id + type + salt, so any change to the order or the case
         // changes the token.
-        csinfo.token = MyUtility.md5(xid + type + slot).ToUpper();
+        csinfo.token = MyUtility.md5(xid + type + salt).ToUpper();
         string josnStr = LitJson.JsonMapper.ToJson(csinfo);
         Debug.Log("SendInfo josnStr:" + josnStr);
         MyHttpClient.Post(URL, josnStr,

@@ -78,10 +78,10 @@ public class MyTest : MonoBehaviour
     {
         GameObject goCanvas = GameObject.Find("Canvas");
         GameObject goTemp = Instantiate(prefabGoldAddAni2, goCanvas.transform);
-        GoldAddAni2 ga1 = goTemp.GetComponent<GoldAddAni2>();
-        ga1.transStart = this.transStart;
-        ga1.transTarget = GameObject.Find("Canvas/Button1").transform;
-        ga1.action = () =>
+        GoldAddAni2 ga2 = goTemp.GetComponent<GoldAddAni2>();
+        ga2.transStart = this.transStart;
+        ga2.transTarget = GameObject.Find("Canvas/Button1").transform;
+        ga2.action = () =>
         {
             Debug.Log("播放完毕");
         };
@@ -93,10 +93,10 @@ public class MyTest : MonoBehaviour
     {
         GameObject goCanvas = GameObject.Find("Canvas");
         GameObject goTemp = Instantiate(prefabGoldAddAni2Min, goCanvas.transform);
-        GoldAddAni2 ga1 = goTemp.GetComponent<GoldAddAni2>();
-        ga1.transStart = this.transStart;
-        ga1.transTarget = GameObject.Find("Canvas/Button1").transform;
-        ga1.action = () =>
+        GoldAddAni2 ga2 = goTemp.GetComponent<GoldAddAni2>();
+        ga2.transStart = this.transStart;
+        ga2.transTarget = GameObject.Find("Canvas/Button1").transform;
+        ga2.action = () =>
         {
             Debug.Log("播放完毕");
         };

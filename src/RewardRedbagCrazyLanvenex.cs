@@ -55,8 +55,8 @@ public class RewardRedbagCrazyLanvenex : MonoBehaviour
         // zero.
         scrollbar.size = (float)curLevel / nextLevel;
 
-        int e = Mathf.FloorToInt(((curLevel * 100f) / nextLevel));
-        textPercent.text = string.Format("{0}%", e);
+        int percent = Mathf.FloorToInt(((curLevel * 100f) / nextLevel));
+        textPercent.text = string.Format("{0}%", percent);
     }
 
     /// <summary>

@@ -130,11 +130,11 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
 
     public void ClickTodayBaoXiang()
     {
-        H5ConfigEntity h5keyApp = WeightConfig.getH5ConfigEntityByWeight("IAD_DEFAULT");
-        if (h5keyApp != null)
+        H5ConfigEntity h5ConfigEntity = WeightConfig.getH5ConfigEntityByWeight("IAD_DEFAULT");
+        if (h5ConfigEntity != null)
         {
-            Debug.Log("BaoXiangUrl:" + h5keyApp.url);
-            UIPanelWebview.openUI(h5keyApp.url, "每日宝箱");
+            Debug.Log("BaoXiangUrl:" + h5ConfigEntity.url);
+            UIPanelWebview.openUI(h5ConfigEntity.url, "每日宝箱");
         }
         else
         {
@@ -185,9 +185,9 @@ public class UIPanelMainCrazyLanvenex : UIPanelBase
             PlayerPrefs.SetInt("DAY_EARN_COIN_TIMES", 0);
         }
 
-        int w = PlayerPrefs.GetInt("DAY_EARN_COIN_TIMES", 0);
+        int times = PlayerPrefs.GetInt("DAY_EARN_COIN_TIMES", 0);
 
-        if (w < 10)
+        if (times < 10)
         {
             ADManager.ShowRewardVideo("", 0, "", (int paramInt, string paramStr) =>
             {

@@ -69,7 +69,7 @@ public class UserData
                 UserInfoEntity.GetInstance().remark.rank = level;
                 string data = JsonMapper.ToJson(UserInfoEntity.GetInstance().remark);
                 UserInfoEntity.GetInstance().SaveToLocal();
-                HttpConst.UpdateUserInfo("", "", "", "", "", "", data, (string arg1, UserInfoEntity arg2) =>
+                HttpConst.UpdateUserInfo("", "", "", "", "", "", data, (string s, UserInfoEntity entity) =>
                 {
                 });
             }
@@ -80,8 +80,8 @@ public class UserData
 
     static public void AddWordTotalNum()
     {
-        int dic = GetWordTotalNum();
-        PlayerPrefs.SetInt("USER_WORD_TOTAL", dic + 1);
+        int count = GetWordTotalNum();
+        PlayerPrefs.SetInt("USER_WORD_TOTAL", count + 1);
     }
 
     static public int GetWordTotalNum()
@@ -91,8 +91,8 @@ public class UserData
 
     static public void AddTodayTotalNum()
     {
-        int dic = GetTodayTotalNum();
-        PlayerPrefs.SetInt(DateUtil.GetTodayDate() + ":Word", dic + 1);
+        int count = GetTodayTotalNum();
+        PlayerPrefs.SetInt(DateUtil.GetTodayDate() + ":Word", count + 1);
     }
 
     static public int GetTodayTotalNum()
@@ -107,8 +107,8 @@ public class UserData
 
     static public void AddTodayLevelCount()
     {
-        int dic = GetTodayLevelCount();
-        PlayerPrefs.SetInt(DateUtil.GetTodayDate() + ":Level", dic + 1);
+        int count = GetTodayLevelCount();
+        PlayerPrefs.SetInt(DateUtil.GetTodayDate() + ":Level", count + 1);
     }
 
     // 已经玩了几天
@@ -162,18 +162,18 @@ public class UserData
                     SettingsData.IsProductionCrazy())
                 {
                     //V1
-                    HttpConst.AddBalanceV1("6010", score, 0, (string s, AddBalanceEntity s1) =>
+                    HttpConst.AddBalanceV1("6010", score, 0, (string s, AddBalanceEntity entity) =>
                     {
-                        PlayerPrefs.SetInt("TOTAL_SCORE", s1.pointBalance);
+                        PlayerPrefs.SetInt("TOTAL_SCORE", entity.pointBalance);
                         MessageDispatcher.SendMessage(Events.SCORE_CHANGED);
                     });
                 }
                 else if (SettingsData.IsProductionLanvenexCrazy())
                 {
                     //V2
-                    HttpConst.AddBalanceV2("6010", score, 0, (string s, AddBalanceEntity s1) =>
+                    HttpConst.AddBalanceV2("6010", score, 0, (string s, AddBalanceEntity entity) =>
                     {
-                        PlayerPrefs.SetInt("TOTAL_SCORE", s1.pointBalance);
+                        PlayerPrefs.SetInt("TOTAL_SCORE", entity.pointBalance);
                         MessageDispatcher.SendMessage(Events.SCORE_CHANGED);
                     });
                 }

@@ -10,7 +10,7 @@ using System.Text.Json.Nodes;
 
 public class GameServer
 {
-    const string CPA_SALT = "YOUR_CPA_SALT"; // CSSendUtil.slot
+    const string CPA_SALT = "YOUR_CPA_SALT"; // CSSendUtil.salt
     const string PARTNER = "com.example.partner";
     const int PAGE_SIZE = 10;
 

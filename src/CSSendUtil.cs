@@ -52,9 +52,9 @@ public class CSSendUtil
         // Token is the upper-case MD5 of id + type + salt, so any change to the order or the case
         // changes the token.
         csinfo.token = MyUtility.md5(xid + type + salt).ToUpper();
-        string josnStr = LitJson.JsonMapper.ToJson(csinfo);
-        Debug.Log("SendInfo josnStr:" + josnStr);
-        MyHttpClient.Post(URL, josnStr,
+        string jsonStr = LitJson.JsonMapper.ToJson(csinfo);
+        Debug.Log("SendInfo jsonStr:" + jsonStr);
+        MyHttpClient.Post(URL, jsonStr,
         delegate (string result, string body)
         {
             // An empty result means success; the body is parsed only then, and failures are

@@ -32,12 +32,12 @@ public class WeightConfig
      */
     public static H5ConfigEntity getH5ConfigEntityByWeight(string keyDefaultParam = "IAD_DEFAULT")
     {
-        string dafaultConfig =
+        string defaultConfig =
             "[{ \"key\": 1, \"weight\": 10, \"title\": \"推啊-新-测试\", \"url\": \"https://engine.lvehaisen.com/index/activity?appKey=YOUR_APP_KEY&adslotId=YOUR_ADSLOT_ID\" }, { \"key\": 2, \"weight\": 0, \"title\": \"豆盟\", \"url\": \"http://interaction.bayimob.com/gameHtml?appkey=YOUR_APP_KEY&adSpaceKey=YOUR_AD_SPACE_KEY\" }, { \"key\": 3, \"weight\": 0, \"title\": \"变现猫\", \"url\": \"https://i.fawulu.com/activities/?appKey=YOUR_APP_KEY&appEntrance=2&business=money\" },{ \"key\": 4, \"weight\": 0, \"title\": \"testin\", \"url\": \"https://t.testin.cn/sspserver/gameHtml?appKey=YOUR_APP_KEY&adSeatId=YOUR_AD_SEAT_ID\" }]";
 
         if (SettingsData.IsProductionCrazy())
         {
-            dafaultConfig =
+            defaultConfig =
                 "[{\"key\":1,\"weight\":10,\"title\":\"推啊\",\"url\":\"https://engine.lvehaisen.com/index/activity?appKey=YOUR_APP_KEY&adslotId=YOUR_ADSLOT_ID\"}]";
         }
 
@@ -46,7 +46,7 @@ public class WeightConfig
             int typeCode = getTypeByWeight(keyDefaultParam);
 
             //先从配置中读
-            String json = MTAAPI.getInstance().GetCustomProperty(keyDefaultParam, dafaultConfig);
+            String json = MTAAPI.getInstance().GetCustomProperty(keyDefaultParam, defaultConfig);
 
 
             //默认配置，要是读不到后台的配置时使用

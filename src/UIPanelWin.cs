@@ -59,7 +59,7 @@ public class UIPanelWin : UIPanelBase
             }
             else
             {
-                HttpConst.QueryAward("6010", (string s, TaskAwardEntity entity) =>
+                HttpConst.QueryAward(TaskCodeConst.TASK_LEVEL, (string s, TaskAwardEntity entity) =>
                 {
                     StartAddCount(entity.cashAmount, entity.pointSum);
                 }, curLevel);
@@ -212,7 +212,7 @@ public class UIPanelWin : UIPanelBase
         {
             // Energy is added only in the animation callback, so it lands after the 0.5 s
             // animation.
-            UserData.AddEnergy(2);
+            UserData.AddEnergy(UserData.ENERGY_COUNT_PER_TIME);
         }, 2f, 0.5f);
     }
 

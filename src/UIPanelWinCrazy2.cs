@@ -165,7 +165,7 @@ public class UIPanelWinCrazy2 : UIPanelBase
     {
         MyUtility.PlayScaleAnimator(objEnergy, objEnergy.transform, () =>
         {
-            UserData.AddEnergy(2);
+            UserData.AddEnergy(UserData.ENERGY_COUNT_PER_TIME);
         }, 2f, .5f);
     }
 

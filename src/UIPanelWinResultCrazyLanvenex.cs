@@ -116,7 +116,7 @@ public class UIPanelWinResultCrazyLanvenex : UIPanelBase
         // The 2 energy are added only after the scale animation finishes.
         MyUtility.PlayScaleAnimator(objEnergy, objEnergy.transform, () =>
         {
-            UserData.AddEnergy(2);
+            UserData.AddEnergy(UserData.ENERGY_COUNT_PER_TIME);
         }, 2.0f, 0.5f);
     }
 

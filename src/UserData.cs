@@ -162,7 +162,7 @@ public class UserData
                     SettingsData.IsProductionCrazy())
                 {
                     //V1
-                    HttpConst.AddBalanceV1("6010", score, 0, (string s, AddBalanceEntity entity) =>
+                    HttpConst.AddBalanceV1(TaskCodeConst.TASK_LEVEL, score, 0, (string s, AddBalanceEntity entity) =>
                     {
                         PlayerPrefs.SetInt("TOTAL_SCORE", entity.pointBalance);
                         MessageDispatcher.SendMessage(Events.SCORE_CHANGED);
@@ -171,7 +171,7 @@ public class UserData
                 else if (SettingsData.IsProductionLanvenexCrazy())
                 {
                     //V2
-                    HttpConst.AddBalanceV2("6010", score, 0, (string s, AddBalanceEntity entity) =>
+                    HttpConst.AddBalanceV2(TaskCodeConst.TASK_REWARD_CRAZY_LANVENEX, score, 0, (string s, AddBalanceEntity entity) =>
                     {
                         PlayerPrefs.SetInt("TOTAL_SCORE", entity.pointBalance);
                         MessageDispatcher.SendMessage(Events.SCORE_CHANGED);
@@ -208,7 +208,7 @@ public class UserData
                     SettingsData.IsProductionCrazy())
                 {
                     //V1
-                    HttpConst.AddBalanceV1("6010", 0, cash, (string s, AddBalanceEntity entity) =>
+                    HttpConst.AddBalanceV1(TaskCodeConst.TASK_LEVEL, 0, cash, (string s, AddBalanceEntity entity) =>
                     {
                         PlayerPrefs.SetInt("TOTAL_CASH", entity.cashBalance);
                         MessageDispatcher.SendMessage(Events.CASH_CHANGED);
@@ -217,7 +217,7 @@ public class UserData
                 else if (SettingsData.IsProductionLanvenexCrazy())
                 {
                     //V2
-                    HttpConst.AddBalanceV2("6010", 0, cash, (string s, AddBalanceEntity entity) =>
+                    HttpConst.AddBalanceV2(TaskCodeConst.TASK_REWARD_CRAZY_LANVENEX, 0, cash, (string s, AddBalanceEntity entity) =>
                     {
                         PlayerPrefs.SetInt("TOTAL_CASH", entity.cashBalance);
                         MessageDispatcher.SendMessage(Events.CASH_CHANGED);

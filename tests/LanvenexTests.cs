@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// LanvenexCrazy: withdrawal (job 10), red envelopes (job 12), coins by video (job 13) and their rules.
+/// LanvenexCrazy: withdrawal, red envelopes, coins by video and their rules.
 /// </summary>
 public class LanvenexTests
 {

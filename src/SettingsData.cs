@@ -132,7 +132,7 @@ public class SettingsData
         return Application.identifier.Equals("com.pelviza.idiom.xiaoshentong");
     }
 
-    public static bool IsProcutionXiaoBaWang()
+    public static bool IsProductionXiaoBaWang()
     {
         return Application.identifier.Equals("com.pelviza.idiom.conqueror");
     }

@@ -32,7 +32,7 @@ public class WordLevelInfo
         int row = GetMaxRow();
         int col = GetMaxColumn();
         int max = Mathf.Max(row, col);
-        if (!HasZeorIndex()) return max;
+        if (!HasZeroIndex()) return max;
         return max + 1;
     }
 
@@ -62,17 +62,17 @@ public class WordLevelInfo
 
     public int GetPosX(int index)
     {
-        if (HasZeorIndex()) return posx[index];
+        if (HasZeroIndex()) return posx[index];
         return posx[index] - 1;
     }
 
     public int GetPosY(int index)
     {
-        if (HasZeorIndex()) return posy[index];
+        if (HasZeroIndex()) return posy[index];
         return posy[index] - 1;
     }
 
-    public bool HasZeorIndex()
+    public bool HasZeroIndex()
     {
         if (posx.Contains(0)) return true;
         if (posy.Contains(0)) return true;
